@@ -14,6 +14,8 @@ public class SmoothFollowCSharp : MonoBehaviour
     public float height = 5.0f;
     public float heightDamping = 2.0f;
     public float rotationDamping = 3.0f;
+    // x stays at 1.35 while set; cameraViews clears it for the views that follow the car sideways
+    public bool freezeXPosition = true;
 
     // Use this for initialization
     void Start()
@@ -56,9 +58,10 @@ public class SmoothFollowCSharp : MonoBehaviour
 
         // Always look at the target
         transform.LookAt(target);
-        // After LookAt, x is pinned to 1.35 and yaw to 0. Only height, z and pitch follow the
-        // target.
-        transform.position = new Vector3(1.35f, currentHeight, transform.position.z);
+        // After LookAt, yaw is pinned to 0, and x to 1.35 while freezeXPosition is set (otherwise
+        // x follows the target). Height, z and pitch always follow the target.
+        if (freezeXPosition)
+            transform.position = new Vector3(1.35f, currentHeight, transform.position.z);
         transform.eulerAngles = new Vector3(transform.eulerAngles.x, 0, 0);
 
     }

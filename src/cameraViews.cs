@@ -39,6 +39,7 @@ public class cameraViews : MonoBehaviour {
 	private float tiltAngle;
 
 	public translate playerCarScript;
+	public SmoothFollowCSharp camFollow;
 	void Start () {
 		// Starts as if animation3's view is showing, so the first switch plays animation4.
 		counter = 1;

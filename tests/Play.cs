@@ -1,0 +1,33 @@
+// Test helper: loads a scene of the host's own build list with fresh prefs and drives it with the
+// host's commands. The engine is one static world, so tests run one at a time.
+using System;
+using System.IO;
+using Host;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Play
+{
+	/// <summary>Fresh prefs (set first by the caller's action), then the named scene.</summary>
+	public static void Load(string scene, Action prefs = null)
+	{
+		Engine.Reset();
+		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "prefs-test-" + Environment.ProcessId + ".txt");
+		PlayerPrefs.DeleteAll();
+		prefs?.Invoke();
+		Scenes.Register();
+		Engine.LoadNow(Engine.SceneIndex(scene));
+	}
+
+	/// <summary>Runs host commands, one a line; returns what they printed.</summary>
+	public static string Do(params string[] lines)
+	{
+		var s = "";
+		foreach (var l in lines) s += Program.Command(l);
+		return s;
+	}
+
+	public static GameObject Find(string name) => Engine.FindLive(name);
+}
