@@ -29,19 +29,35 @@ public class GameOverScript : MonoBehaviour
     }
 
 	/// <summary>
-	/// None of these buttons does anything.
+	/// Each button banks the run's score into cash, as the in-game panel does, then plays the level
+	/// again, goes home or moves on to the next career level.
 	/// </summary>
 	public void OnActionUp(string btnName){
+		Time.timeScale = 1f;
+		PlayerPrefs.SetInt("cash", PlayerPrefs.GetInt("cash") + scoreScript.score);
+		PlayerPrefs.Save();
 		switch(btnName){
 			case "Replay":
+				Application.LoadLevel(levelScene());
 				break;
 
 			case "Home":
+				Application.LoadLevel("MainMenu 4");
 				break;
 
 			case "Next":
+				if (PlayerPrefs.GetString("Mode").Equals("Levels") && PlayerPrefs.GetInt("levels") < 8)
+					PlayerPrefs.SetInt("levels", PlayerPrefs.GetInt("levels") + 1);
+				Application.LoadLevel(levelScene());
 				break;
 		}
+	}
+
+	// Career levels 7 and 8 are played in "scene 1", everything else in "scene".
+	string levelScene(){
+		if (PlayerPrefs.GetString("Mode").Equals("Levels") && PlayerPrefs.GetInt("levels") >= 7)
+			return "scene 1";
+		return "scene";
 	}
 
 }

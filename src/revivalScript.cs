@@ -132,6 +132,7 @@ public class revivalScript : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
+		fillBar ();
 		if (Input.GetKeyDown (KeyCode.Escape) && isBundleOpened) {
 			closeBundleFtn ();
 		}
