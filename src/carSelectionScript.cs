@@ -860,6 +860,8 @@ public class carSelectionScript : MonoBehaviour {
 
 			buyBtn.SetActive(false);
 			playBtn.SetActive(true);
+			carVideoBtn.SetActive(false);
+			watchVideoBtn.SetActive(false);
 		}
 		else
 		{
@@ -1047,7 +1049,7 @@ public class carSelectionScript : MonoBehaviour {
 				Invoke("turnOffAfterAnim",modeEndAnim.length);
 			}
 		}
-		else if(carSelected && modeSelected && !helpSelected)
+		else if(carSelected && modeSelected && !helpSelected && PlayerPrefs.GetString("Mode").Equals("Levels"))
 		{
 			helpSelected = true;
 			helpAnimPanel.GetComponent<Animation>().Play(modeEndAnim.name, PlayMode.StopAll);
@@ -1169,7 +1171,7 @@ public class carSelectionScript : MonoBehaviour {
 
 	/// <summary>
 	/// The active glow bar determines which track is chosen: 0 is free, 1 is desert and 2 is hill.
-	/// For a track not yet owned the selected button's name becomes the purchase key prefix.
+	/// For a track not yet owned its name becomes the purchase key prefix.
 	/// </summary>
 	void checkTrackPrice()
 	{
@@ -1197,7 +1199,7 @@ public class carSelectionScript : MonoBehaviour {
 			}
 			else
 			{
-				selectedObjectName = currentBtn.currentSelectedGameObject.name;
+				selectedObjectName = "desert";
 				watchVideoBtn.SetActive(true);
 				envPurchased = false;
 				buyBtn.SetActive(true);
@@ -1215,7 +1217,7 @@ public class carSelectionScript : MonoBehaviour {
 			}
 			else
 			{
-				selectedObjectName = currentBtn.currentSelectedGameObject.name;
+				selectedObjectName = "hill";
 				envPurchased = false;
 				buyBtn.SetActive(true);
 				playBtn.SetActive(false);

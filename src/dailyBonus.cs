@@ -130,9 +130,8 @@ public class dailyBonus : MonoBehaviour
 				remainingHours[i]=dayTimeSpan[i].TotalHours;
 				timer[i].text=string.Format("{0}:{1}:{2}",(int)dayTimeSpan[i].TotalHours,dayTimeSpan[i].Minutes,dayTimeSpan[i].Seconds);
 				
-				// Fires once the remaining time is zero or negative. For example, 2 h 0 m 0 s left
-				// gives Hours 2, so the bonus is not ready yet.
-				if(dayTimeSpan[i].Hours<=0 && dayTimeSpan[i].Minutes<=0 && dayTimeSpan[i].Seconds<=0 && !PlayerPrefs.GetString("Day" + i + "Bonus").Equals("true"))
+				// Fires once the whole remaining time, days included, is zero or negative.
+				if(dayTimeSpan[i].TotalSeconds<=0 && !PlayerPrefs.GetString("Day" + i + "Bonus").Equals("true"))
 				{
 					BonusReady[i]=true;
 					timer[i].transform.parent.gameObject.SetActive(false);

@@ -1,0 +1,17 @@
+// J1: the splash image and loading bar, then the main menu.
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class SplashTests
+{
+	[Fact]
+	public void J1_SplashAndLoadingBarThenMainMenu()
+	{
+		Play.Load("splash");
+		Assert.Contains("gui splashImage", Play.Do("wait 3.9", "look"));
+		Assert.InRange(Play.Find("loadingBarFG").GetComponent<Image>().fillAmount, 0.1f, 0.89f);
+		Play.Do("wait 1");
+		Assert.Equal("MainMenu 4", Application.loadedLevelName);
+	}
+}
