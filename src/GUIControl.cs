@@ -292,30 +292,30 @@ public class GUIControl : MonoBehaviour {
 		nextLevelPanel.SetActive (true); // to activate the Next level Panel and load the Next level
 
 
-		// The art is chosen from the level value before it is advanced below, and only levels 1 to
-		// 7 change it.
+		// The next level's art (level n + 1 is sprite n), chosen before the level value is advanced
+		// below; only levels 1 to 7 have a next level.
 		if (PlayerPrefs.GetInt("levels") == 1) {
-			levelNameBG.sprite = levelName [0];
-			levelDescriptionBG.sprite = levelDescription [0];
-		}
-		else if (PlayerPrefs.GetInt("levels") ==2) {
 			levelNameBG.sprite = levelName [1];
 			levelDescriptionBG.sprite = levelDescription [1];
-		} else if (PlayerPrefs.GetInt("levels") ==3) {
+		}
+		else if (PlayerPrefs.GetInt("levels") ==2) {
 			levelNameBG.sprite = levelName [2];
 			levelDescriptionBG.sprite = levelDescription [2];
-		} else if (PlayerPrefs.GetInt("levels") ==4) {
+		} else if (PlayerPrefs.GetInt("levels") ==3) {
 			levelNameBG.sprite = levelName [3];
 			levelDescriptionBG.sprite = levelDescription [3];
-		} else if (PlayerPrefs.GetInt("levels") ==5) {
+		} else if (PlayerPrefs.GetInt("levels") ==4) {
 			levelNameBG.sprite = levelName [4];
 			levelDescriptionBG.sprite = levelDescription [4];
-		} else if (PlayerPrefs.GetInt("levels") ==6) {
+		} else if (PlayerPrefs.GetInt("levels") ==5) {
 			levelNameBG.sprite = levelName [5];
 			levelDescriptionBG.sprite = levelDescription [5];
-		} else if (PlayerPrefs.GetInt("levels") ==7) {
+		} else if (PlayerPrefs.GetInt("levels") ==6) {
 			levelNameBG.sprite = levelName [6];
 			levelDescriptionBG.sprite = levelDescription [6];
+		} else if (PlayerPrefs.GetInt("levels") ==7) {
+			levelNameBG.sprite = levelName [7];
+			levelDescriptionBG.sprite = levelDescription [7];
 		}
 
 		// Advances the saved level by one. A saved level of 8 or any other value stays as it is.

@@ -16,16 +16,15 @@ public class hurdleflew : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the first player hit launches the hurdle. Clearing the constraints lets it tumble. The
-    /// z push is always 20, whatever zForce holds.
+    /// Only the first player hit launches the hurdle. Clearing the constraints lets it tumble.
     /// </summary>
     void OnCollisionEnter(Collision col)
     {
         if (col.transform.tag.Equals("Player") && (forceonce ))
         {
             transform.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
-            transform.GetComponent<Rigidbody>().velocity = new Vector3(0, yForce, 20f);
-            transform.GetComponent<Rigidbody> ().AddForce (new Vector3 (0, yForce, 20f), ForceMode.Force);
+            transform.GetComponent<Rigidbody>().velocity = new Vector3(0, yForce, zForce);
+            transform.GetComponent<Rigidbody> ().AddForce (new Vector3 (0, yForce, zForce), ForceMode.Force);
             forceonce = false;
             // The object is deactivated 3 seconds after the hit.
             Invoke("disable", 3);

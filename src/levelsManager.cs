@@ -290,13 +290,12 @@ public class levelsManager : MonoBehaviour
 			
 			carImage.transform.localPosition=new Vector3(carUpdatedPosition-280f,carImage.transform.localPosition.y,carImage.transform.localPosition.z);
 			
-			// Passing the checkpoint by one unit ends the level. levelClearFtn also runs here,
-			// whatever the outcome of levelTriggerFtn.
+			// Passing the checkpoint by one unit ends the level; levelTriggerFtn clears it only when
+			// the goal is met.
 			if(distance<=-1 && !triggered)
 			{
 				triggered=true;
 				levelTriggerFtn();
-				GUIScript.levelClearFtn();
 			}
 		}
 	}

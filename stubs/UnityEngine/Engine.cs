@@ -91,6 +91,7 @@ namespace UnityEngine
 			quitRequested = false;
 			Time.timeScale = 1f;
 			Time.fixedDeltaTime = 0.02f;
+			Time.time = Time.realtimeSinceStartup = 0f;
 			AudioListener.volume = 1f;
 			Input.Reset();
 			EventSystems.EventSystem.current.currentSelectedGameObject = null;

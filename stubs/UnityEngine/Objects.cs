@@ -36,7 +36,7 @@ namespace UnityEngine
 	public class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool active = true, awake, prefab;
+		internal bool active = true, prefab;
 		public string tag = "Untagged";
 		public int layer;
 		public Transform transform { get; }
