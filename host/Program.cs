@@ -16,7 +16,10 @@ namespace Host
 			Engine.LoadNow(0);
 			string line;
 			while (!Engine.quitRequested && (line = Console.ReadLine()) != null)
-				Console.WriteLine(Command(line));
+			{
+				string said = Command(line);
+				if (said != "") Console.WriteLine(said);
+			}
 			PlayerPrefs.Save();
 		}
 
