@@ -56,7 +56,9 @@ public class RewardDemoScript : MonoBehaviour {
         gameParent.SetActive(true);             
 		if(VRSetup!=null)
 			VRSetup.SetActive (true);
-        // The reward revives the player and only then clears adStarted.
+        // The reward is a life, which reStartPlayer spends at once on the revive (as a key
+        // video's is); only then is adStarted cleared.
+        PlayerPrefs.SetInt("Life", PlayerPrefs.GetInt("Life") + 1);
         playerReviveScript.reStartPlayer();
         adStarted = false;
         mainCam.cullingMask = panelValue;

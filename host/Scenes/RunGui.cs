@@ -77,9 +77,11 @@ namespace Host
 			score.scoreTextPanel.gameObject.SetActive(false);
 			score.scoreText = Label("missScore", score.scoreTextPanel.transform);
 			score.NoOfTimes = Label("missStreak", score.scoreTextPanel.transform);
-			var warning = Label("warningText", hud);
+			// The chaser's "SPEED UP!!!" countdown sits over the panels, so its "You Got Arrested!!"
+			// stays in sight with the revive panel; GUIControl's own warning ("Don't crash your car")
+			// is another object, which nothing shows.
+			var warning = Label("warningText", root);
 			warning.gameObject.SetActive(false);
-			control.warningText = warning.gameObject;
 			levels.overTakePanel = Obj("overTakePanel", hud, active: false);
 			score.overTakeLeft = Label("overTakeLeft", levels.overTakePanel.transform);
 			levels.timeLeftPanel = Obj("timeLeftPanel", hud, active: false);

@@ -192,7 +192,7 @@ namespace UnityEngine
 			Event.current.mousePosition = new Vector2(x, y);
 			pendingClick = new Vector2(x, y);
 		}
-		internal static void BeginFrame() { click = pendingClick; pendingClick = null; }
+		internal static bool BeginFrame() { click = pendingClick; pendingClick = null; return click.HasValue; }
 		internal static void EndFrame() { click = null; }
 
 		public static void DrawTexture(Rect r, Texture t) => Engine.Drawn((t ? t.name : "texture") + " " + r);

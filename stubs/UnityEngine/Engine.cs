@@ -287,9 +287,7 @@ namespace UnityEngine
 			Time.realtimeSinceStartup += dt;
 			Input.BeginFrame();
 
-			var scripts = Behaviours();
-			foreach (var b in scripts)
-				if (!b.started && b.enabled && b.gameObject.activeInHierarchy && !b.destroyed) { b.started = true; Send(b, "Start"); }
+			StartPending();
 			Each("FixedUpdate");
 			Physics(Time.deltaTime);
 			Each("Update");
@@ -307,9 +305,11 @@ namespace UnityEngine
 			}
 			Each("LateUpdate");
 			drawn.Clear();
-			GUI.BeginFrame();
+			bool clicked = GUI.BeginFrame();
 			Each("OnGUI");
 			GUI.EndFrame();
+			// As in the engine, a click's event pass is followed by a repaint: what is drawn is what the click left.
+			if (clicked) { drawn.Clear(); Each("OnGUI"); }
 			foreach (var d in destroyQueue.Where(d => d.at <= Time.time + 1e-9).ToList()) { destroyQueue.Remove(d); DestroyNow(d.obj); }
 			foreach (var op in loads.ToList())
 			{
@@ -322,6 +322,12 @@ namespace UnityEngine
 		public static void Run(float seconds, float dt = 1f / 30f)
 		{
 			for (int n = (int)Math.Round(seconds / dt); n > 0 && !quitRequested; n--) Step(dt);
+		}
+
+		static void StartPending()
+		{
+			foreach (var b in Behaviours())
+				if (!b.started && b.enabled && b.gameObject.activeInHierarchy && !b.destroyed) { b.started = true; Send(b, "Start"); }
 		}
 
 		static List<MonoBehaviour> Behaviours() => objects.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
@@ -386,6 +392,7 @@ namespace UnityEngine
 		{
 			var g = FindLive(name);
 			if (g == null) return false;
+			StartPending();	// the engine handles input within a frame, after that frame's Starts
 			EventSystems.EventSystem.current.currentSelectedGameObject = g;
 			var e = new EventSystems.PointerEventData();
 			foreach (var h in g.components.OfType<EventSystems.IPointerDownHandler>().ToList()) h.OnPointerDown(e);
@@ -397,6 +404,7 @@ namespace UnityEngine
 		{
 			var s = FindLive(name)?.components.OfType<Slider>().FirstOrDefault();
 			if (s == null) return false;
+			StartPending();
 			s.value = value;
 			if (taps.TryGetValue(s.gameObject, out var a)) a();
 			return true;
