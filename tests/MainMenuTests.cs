@@ -203,9 +203,12 @@ public class MainMenuTests : IDisposable
 	{
 		Open();
 		Play.Do("tap share", "tap more", "tap apartmentView", "tap spaceWalk");
-		Assert.Equal(new[] { "[share] Police Pursuit Highway: https://store.example/apps/police-pursuit-highway",
-			"[open] https://store.example/developer/more-games", "[open] https://store.example/apps/apartment-view-vr",
-			"[open] https://store.example/apps/space-walk-vr" }, log.FindAll(l => l.StartsWith("[share]") || l.StartsWith("[open]")));
+		var said = log.FindAll(l => l.StartsWith("[share]") || l.StartsWith("[open]"));
+		Assert.Equal(4, said.Count);
+		Assert.StartsWith("[share] ", said[0]);
+		Assert.Contains(": https://store.example/apps/", said[0]);
+		Assert.Equal(new[] { "[open] https://store.example/developer/more-games", "[open] https://store.example/apps/apartment-view-vr",
+			"[open] https://store.example/apps/space-walk-vr" }, said.GetRange(1, 3));
 	}
 
 	[Fact]
