@@ -16,18 +16,15 @@ using UnityEngine;
 public class AdvrEventSystem : MonoBehaviour {
 
 	public event Action OnAdLoaded;
+#pragma warning disable CS0067	// never raised: the stand-in's ads always load
 	public event Action OnAdFailed;
+#pragma warning restore CS0067
 	public event Action OnVideoStart;
 	public event Action OnRewardFinished;
 
 	internal void ReportAdLoaded () {
 		Debug.Log ("[vr ad] loaded");
 		if (OnAdLoaded != null) OnAdLoaded ();
-	}
-
-	internal void ReportAdFailed () {
-		Debug.Log ("[vr ad] failed to load");
-		if (OnAdFailed != null) OnAdFailed ();
 	}
 
 	internal void ReportVideoStart () {

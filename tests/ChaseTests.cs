@@ -103,7 +103,7 @@ public class ChaseTests : IDisposable
 		Run();
 		Until(() => Live("policeCar"), 300);
 		var police = Play.Find("policeCar").transform;
-		var thing = Play.Find("one way traffic B").transform.Find(name);
+		var thing = Play.Find("one way traffic B").transform.FindChild(name);
 		thing.position = new Vector3(police.position.x, 0, police.position.z + 30);
 		Play.Do("wait 1");
 		Assert.Equal(thing.position.x + 0.65f, police.position.x, 2);
@@ -130,7 +130,7 @@ public class ChaseTests : IDisposable
 	{
 		Run("Levels", 8, scene: "scene 1");
 		var heli = Play.Find("helicopter").transform;
-		Assert.True(heli.Find("heliModel").gameObject.activeSelf && heli.position.z < Z);
+		Assert.True(heli.FindChild("heliModel").gameObject.activeSelf && heli.position.z < Z);
 		Until(() => Shots(12), 600);
 		Assert.True(heli.position.z > Z + 50);
 		var car = Play.Find("policeCarAttack1").transform;

@@ -159,7 +159,7 @@ public class RunTests
 		Assert.Equal("10", Text("overTakeLeft"));
 		Play.Do("tilt -1", "wait 0.14", "tilt 0");
 		var group = Play.Find("one way traffic A").transform;
-		Transform Ahead(string name) => group.Find(name);
+		Transform Ahead(string name) => group.FindChild(name);
 		Pass(Ahead("car 1"));
 		Assert.Equal((50, "Near Miss", "+50", "x1"), (scoreScript.score, Text("missText"), Text("missScore"), Text("missStreak")));
 		Pass(Ahead("car 2"));
@@ -171,7 +171,7 @@ public class RunTests
 		Assert.Equal(300, scoreScript.score);
 		Pass(Ahead("car 4"));
 		Assert.Equal((320, "Far Miss", "+20", 3), (scoreScript.score, Text("missText"), Text("missScore"), scoreScript.numberOfNearMiss));
-		Pass(Play.Find("one way traffic B").transform.Find("car 1"));
+		Pass(Play.Find("one way traffic B").transform.FindChild("car 1"));
 		Assert.Equal((370, "x1"), (scoreScript.score, Text("missStreak")));
 		Assert.Equal(Mathf.Round(Z + 101.81f), scoreScript.distanceCovered);
 	}
@@ -319,9 +319,9 @@ public class RunTests
 		Assert.Equal(Z + 5, Play.Find("frontTarget").transform.position.z, 2);
 
 		var group = Play.Find("one way traffic A").transform;
-		Pass(group.Find("pickup 1"));
+		Pass(group.FindChild("pickup 1"));
 		Play.Do("tilt 1", "wait 0.27", "tilt 0");
-		var crate = group.Find("crate 1");
+		var crate = group.FindChild("crate 1");
 		for (int i = 0; i < 300 && !Car.isDead; i++) Play.Do("wait 0.033");
 		Assert.True(crate.GetChild(1).gameObject.activeInHierarchy && !crate.GetChild(0).gameObject.activeSelf);
 		foreach (Transform piece in crate.GetChild(1))

@@ -11,19 +11,15 @@ namespace UnityEngine
 	public class AnimationClip : Object { public float length; }
 	public class Sprite : Object { }
 	public class Texture : Object { }
-	public class Texture2D : Texture { }
-	public class Material : Object { }
 
 	public class AudioSource : Behaviour
 	{
 		AudioClip _clip;
-		public float volume = 1f, pitch = 1f;
-		public bool loop, mute, playOnAwake;
+		public float volume = 1f;
 		public bool isPlaying { get; private set; }
 		public AudioClip clip { get => _clip; set { _clip = value; isPlaying = false; } }
 		public void Play() => isPlaying = true;
 		public void Stop() => isPlaying = false;
-		public void Pause() => isPlaying = false;
 		/// <summary>The last clip played once over the source, for a reader of the state.</summary>
 		public AudioClip lastOneShot { get; private set; }
 		public void PlayOneShot(AudioClip c) => lastOneShot = c;
@@ -33,7 +29,6 @@ namespace UnityEngine
 	public static class AudioListener
 	{
 		public static float volume = 1f;
-		public static bool pause;
 	}
 
 	public enum PlayMode { StopSameLayer, StopAll }
@@ -41,14 +36,13 @@ namespace UnityEngine
 	public class AnimationState
 	{
 		public string name;
-		public float speed = 1f, time;
+		public float speed = 1f;
 	}
 
 	public class Animation : Behaviour
 	{
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		public string playing { get; private set; }
-		public AnimationClip clip;
 		public bool isPlaying => playing != null;
 		public AnimationState this[string name]
 		{
@@ -58,22 +52,15 @@ namespace UnityEngine
 				return s;
 			}
 		}
-		public bool Play(string name, PlayMode mode) { playing = name; this[name].time = 0; return true; }
-		public bool Play(string name) => Play(name, PlayMode.StopSameLayer);
-		public bool Play() => Play(clip ? clip.name : "", PlayMode.StopSameLayer);
+		public bool Play(string name, PlayMode mode) { playing = name; return true; }
 		public bool IsPlaying(string name) => playing == name;
 		public void Stop() => playing = null;
-		public void Stop(string name) { if (playing == name) playing = null; }
 	}
 
 	public class Animator : Behaviour
 	{
 		public string playing { get; private set; }
-		public float speed = 1f;
 		public void Play(string name, int layer, float normalizedTime) => playing = name;
-		public void Play(string name) => playing = name;
-		public void SetBool(string name, bool value) { }
-		public void SetTrigger(string name) { }
 	}
 
 	[Flags]
@@ -83,8 +70,8 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
-		public float mass = 1f, drag, angularDrag;
-		public bool isKinematic, useGravity = true;
+		public float mass = 1f;
+		public bool isKinematic;
 		public RigidbodyConstraints constraints;
 		public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
 		{
@@ -148,17 +135,13 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Collider collider { get; }
-		public Rigidbody rigidbody { get; }
-		public Collision(Collider other, Rigidbody body) { collider = other; rigidbody = body; }
-		public GameObject gameObject => collider.gameObject;
+		public Collision(Collider other) { collider = other; }
 		public Transform transform => collider.transform;
 	}
 
 	public class Camera : Behaviour
 	{
 		public int cullingMask = -1;
-		public float fieldOfView = 60f;
-		public static Camera main => GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>();
 	}
 
 	public class ParticleEmitter : Component
@@ -183,7 +166,6 @@ namespace UnityEngine
 	public static class GUI
 	{
 		public static GUISkin skin;
-		public static Color color = Color.white;
 		static Vector2? click, pendingClick;
 
 		/// <summary>A click at this screen point, taken by the next frame's OnGUI.</summary>
@@ -196,13 +178,11 @@ namespace UnityEngine
 		internal static void EndFrame() { click = null; }
 
 		public static void DrawTexture(Rect r, Texture t) => Engine.Drawn((t ? t.name : "texture") + " " + r);
-		public static void Label(Rect r, string text) => Engine.Drawn("\"" + text + "\" " + r);
 		public static bool Button(Rect r, string text, GUIStyle style)
 		{
 			Engine.Drawn("button " + (text != "" ? text : style?.name ?? "") + " " + r);
 			if (click.HasValue && r.Contains(click.Value)) { click = null; return true; }
 			return false;
 		}
-		public static bool Button(Rect r, string text) => Button(r, text, null);
 	}
 }

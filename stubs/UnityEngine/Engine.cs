@@ -206,7 +206,7 @@ namespace UnityEngine
 		}
 		static GameObject Copy(GameObject src, Transform parent, Dictionary<object, object> map)
 		{
-			var g = new GameObject(src.name) { tag = src.tag, layer = src.layer, active = src.active, isPlaceholder = src.isPlaceholder };
+			var g = new GameObject(src.name) { tag = src.tag, active = src.active, isPlaceholder = src.isPlaceholder };
 			map[src] = g;
 			map[src.transform] = g.transform;
 			if (parent != null) g.transform.SetParent(parent, false);
@@ -256,7 +256,7 @@ namespace UnityEngine
 		}
 
 		// ---- slots left empty by the scene ----
-		static readonly Type[] assets = { typeof(AudioClip), typeof(AnimationClip), typeof(Sprite), typeof(Texture), typeof(GUISkin), typeof(Material) };
+		static readonly Type[] assets = { typeof(AudioClip), typeof(AnimationClip), typeof(Sprite), typeof(Texture), typeof(GUISkin) };
 		static void FillPlaceholders()
 		{
 			foreach (var g in objects.ToList())
@@ -371,8 +371,7 @@ namespace UnityEngine
 			var targets = new List<GameObject> { self.gameObject };
 			var body = self.attachedRigidbody;
 			if (body && body.gameObject != self.gameObject) targets.Add(body.gameObject);
-			var otherBody = other.attachedRigidbody;
-			object arg = trigger ? (object)other : new Collision(other, otherBody);
+			object arg = trigger ? (object)other : new Collision(other);
 			foreach (var g in targets)
 				foreach (var b in g.components.OfType<MonoBehaviour>().ToList())
 					if (b.enabled && b.awakeDone && !b.destroyed && g.activeInHierarchy) Send(b, trigger ? "OnTriggerEnter" : "OnCollisionEnter", arg);

@@ -27,9 +27,7 @@ namespace UnityEngine
 
 		public static void Destroy(Object o) { if (o) Engine.Destroy(o, 0); }
 		public static void Destroy(Object o, float t) { if (o) Engine.Destroy(o, t); }
-		public static void DontDestroyOnLoad(Object o) { }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Instantiate(original, position, rotation);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Instantiate(original, position, rotation);
 		public static T FindObjectOfType<T>() where T : Object => Engine.Live().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
 	}
 
@@ -38,7 +36,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool active = true, prefab;
 		public string tag = "Untagged";
-		public int layer;
 		public Transform transform { get; }
 		/// <summary>Set on the blank objects the engine makes for unassigned slots.</summary>
 		public bool isPlaceholder { get; internal set; }
@@ -50,10 +47,6 @@ namespace UnityEngine
 			transform.Attach(this);
 			components.Add(transform);
 			Engine.Register(this);
-		}
-		public GameObject(string name, params Type[] types) : this(name)
-		{
-			foreach (Type t in types) AddComponent(t);
 		}
 
 		public GameObject gameObject => this;
@@ -100,13 +93,9 @@ namespace UnityEngine
 			}
 			return default;
 		}
-		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
-		public T[] GetComponentsInChildren<T>() => transform.Descendants().SelectMany(x => x.gameObject.components).OfType<T>().ToArray();
-		public bool CompareTag(string t) => tag == t;
 
 		public static GameObject Find(string name) => Engine.Live().FirstOrDefault(g => g.name == name);
 		public static GameObject FindGameObjectWithTag(string tag) => Engine.Live().FirstOrDefault(g => g.tag == tag);
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.Live().Where(g => g.tag == tag).ToArray();
 	}
 
@@ -121,9 +110,6 @@ namespace UnityEngine
 		public Component GetComponent(Type t) => _gameObject.GetComponent(t);
 		public T GetComponent<T>() => _gameObject.GetComponent<T>();
 		public T GetComponentInChildren<T>() => _gameObject.GetComponentInChildren<T>();
-		public T[] GetComponents<T>() => _gameObject.GetComponents<T>();
-		public T[] GetComponentsInChildren<T>() => _gameObject.GetComponentsInChildren<T>();
-		public bool CompareTag(string t) => _gameObject.tag == t;
 	}
 
 	public class Behaviour : Component
@@ -139,7 +125,6 @@ namespace UnityEngine
 				Engine.EnabledChanged(this);
 			}
 		}
-		public bool isActiveAndEnabled => _enabled && gameObject.activeInHierarchy;
 	}
 
 	public class Coroutine : YieldInstruction
@@ -166,8 +151,6 @@ namespace UnityEngine
 
 		public void Invoke(string method, float time) => invokes.Add((method, Time.time + Math.Max(0, time)));
 		public void CancelInvoke(string method) => invokes.RemoveAll(i => i.name == method);
-		public void CancelInvoke() => invokes.Clear();
-		public bool IsInvoking(string method) => invokes.Any(i => i.name == method);
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
 		public Coroutine StartCoroutine(string method) => StartCoroutine(method, null);
@@ -182,13 +165,9 @@ namespace UnityEngine
 		{
 			foreach (var c in coroutines.Where(c => c.methodName == method)) c.done = true;
 		}
-		public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
-		public void StopAllCoroutines() { foreach (var c in coroutines) c.done = true; }
 
 		public static void print(object message) => Debug.Log(message);
 	}
-
-	public enum Space { World, Self }
 
 	public class Transform : Component, IEnumerable
 	{
@@ -216,7 +195,6 @@ namespace UnityEngine
 		public int childCount => children.Count;
 		public Transform GetChild(int i) => children[i];
 		public Transform FindChild(string n) => children.FirstOrDefault(c => c.name == n);
-		public Transform Find(string n) => FindChild(n);
 		internal IEnumerable<Transform> Descendants() => new[] { this }.Concat(children.SelectMany(c => c.Descendants()));
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
@@ -228,7 +206,6 @@ namespace UnityEngine
 			Vector3 l = rotation.inverse * (p - position), s = lossyScale;
 			return new Vector3(s.x == 0 ? 0 : l.x / s.x, s.y == 0 ? 0 : l.y / s.y, s.z == 0 ? 0 : l.z / s.z);
 		}
-		public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
 		public Vector3 position
 		{
@@ -243,14 +220,9 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 		public Vector3 forward => rotation * Vector3.forward;
-		public Vector3 right => rotation * Vector3.right;
-		public Vector3 up => rotation * Vector3.up;
 
 		public void Translate(Vector3 v) => position += rotation * v;
-		public void Translate(Vector3 v, Space space) => position += space == Space.World ? v : rotation * v;
-		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
 		public void Rotate(float x, float y, float z) => localRotation = localRotation * Quaternion.Euler(x, y, z);
-		public void Rotate(Vector3 e) => Rotate(e.x, e.y, e.z);
 		public void LookAt(Transform t) => LookAt(t.position);
 		public void LookAt(Vector3 p) => rotation = Quaternion.LookRotation(p - position);
 	}
@@ -258,13 +230,8 @@ namespace UnityEngine
 	public class RectTransform : Transform
 	{
 		public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
-		public Vector2 sizeDelta;
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)]
-	public class HideInInspector : Attribute { }
 }

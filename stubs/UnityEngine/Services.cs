@@ -17,7 +17,6 @@ namespace UnityEngine
 		/// <summary>Scaled time since the start; Invoke and WaitForSeconds wait on it.</summary>
 		public static float time { get; internal set; }
 		public static float realtimeSinceStartup { get; internal set; }
-		public static float unscaledTime => realtimeSinceStartup;
 		public static int frameCount { get; internal set; }
 	}
 
@@ -43,7 +42,6 @@ namespace UnityEngine
 
 		public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v : 0f;
 		public static bool GetKeyDown(KeyCode k) => down.Contains(k);
-		public static bool GetKey(KeyCode k) => down.Contains(k);
 	}
 
 	public static class PlayerPrefs
@@ -77,11 +75,9 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) => V[key] = value;
 		public static void SetString(string key, string value) => V[key] = value ?? "";
 		public static int GetInt(string key) => V.TryGetValue(key, out var v) && v is int i ? i : 0;
-		public static int GetInt(string key, int fallback) => V.TryGetValue(key, out var v) && v is int i ? i : fallback;
 		public static float GetFloat(string key) => V.TryGetValue(key, out var v) && v is float f ? f : 0f;
 		public static string GetString(string key) => V.TryGetValue(key, out var v) && v is string s ? s : "";
 		public static bool HasKey(string key) => V.ContainsKey(key);
-		public static void DeleteKey(string key) => V.Remove(key);
 		public static void DeleteAll() => V.Clear();
 		public static void Save()
 		{
@@ -98,7 +94,6 @@ namespace UnityEngine
 		public static void LoadLevel(int index) => Engine.RequestLoad(index);
 		public static void LoadLevel(string name) => Engine.RequestLoad(Engine.SceneIndex(name));
 		public static AsyncOperation LoadLevelAsync(string name) => Engine.RequestLoadAsync(Engine.SceneIndex(name));
-		public static AsyncOperation LoadLevelAsync(int index) => Engine.RequestLoadAsync(index);
 		public static void OpenURL(string url) => Engine.log("[open] " + url);
 		public static void Quit()
 		{
@@ -120,8 +115,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => Engine.log(message?.ToString() ?? "Null");
-		public static void LogWarning(object message) => Log(message);
-		public static void LogError(object message) => Log(message);
 	}
 
 	public class YieldInstruction { }
@@ -137,7 +130,6 @@ namespace UnityEngine
 		internal int scene;
 		public float progress { get; internal set; }
 		public bool isDone { get; internal set; }
-		public bool allowSceneActivation = true;
 	}
 
 	public struct LayerMask

@@ -17,13 +17,11 @@ namespace UnityEngine.UI
 	public class Text : Graphic
 	{
 		public string text = "";
-		public int fontSize = 14;
 	}
 
 	public class Slider : Behaviour
 	{
 		public float value;
-		public float minValue = 0f, maxValue = 1f;
 	}
 }
 
