@@ -57,13 +57,7 @@ namespace UnityEngine
 		public static void LoadNow(int index)
 		{
 			pendingLoad = -1;
-			foreach (var g in objects.ToList()) g.destroyed = true;
-			foreach (var g in objects) foreach (var c in g.components) c.destroyed = true;
-			objects.Clear();
-			touching.Clear();
-			taps.Clear();
-			destroyQueue.Clear();
-			drawn.Clear();
+			ClearScene();
 			loadedLevel = index;
 			log("[scene] " + buildList[index].name);
 			building = true;
@@ -82,11 +76,18 @@ namespace UnityEngine
 
 		internal static void Register(GameObject g) => objects.Add(g);
 
+		/// <summary>Every object of the scene goes, with what was bound to or queued for them.</summary>
+		static void ClearScene()
+		{
+			foreach (var g in objects) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
+			objects.Clear(); touching.Clear(); taps.Clear(); destroyQueue.Clear(); drawn.Clear();
+		}
+
 		/// <summary>A new start: no scene, no pending loads, time and input back to their defaults.</summary>
 		public static void Reset()
 		{
-			foreach (var g in objects) g.destroyed = true;
-			objects.Clear(); touching.Clear(); taps.Clear(); destroyQueue.Clear(); drawn.Clear(); loads.Clear();
+			ClearScene();
+			loads.Clear();
 			pendingLoad = loadedLevel = -1;
 			quitRequested = false;
 			Time.timeScale = 1f;
@@ -217,7 +218,7 @@ namespace UnityEngine
 			building = true;
 			foreach (var c in src.components.Where(c => !(c is Transform)))
 			{
-				var n = (Component)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, null);
+				var n = (Component)memberwiseClone.Invoke(c, null);
 				n.Attach(g);
 				if (n is MonoBehaviour b) b.Fresh();
 				g.components.Add(n);
@@ -227,6 +228,7 @@ namespace UnityEngine
 			foreach (Transform child in src.transform) Copy(child.gameObject, g.transform, map);
 			return g;
 		}
+		static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 		static IEnumerable<FieldInfo> Fields(Type t)
 		{
 			for (; t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
@@ -340,9 +342,10 @@ namespace UnityEngine
 		// ---- physics: velocities and box overlaps ----
 		static void Physics(float dt)
 		{
-			foreach (var rb in objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Rigidbody>().ToList())
+			var live = Live();
+			foreach (var rb in live.SelectMany(g => g.components).OfType<Rigidbody>().ToList())
 				rb.Step(dt);
-			var cols = objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Collider>().Where(c => c.enabled).ToList();
+			var cols = live.SelectMany(g => g.components).OfType<Collider>().Where(c => c.enabled).ToList();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < cols.Count; i++)
 				for (int j = i + 1; j < cols.Count; j++)
