@@ -271,11 +271,7 @@ namespace UnityEngine
 						if (t == typeof(GameObject)) f.SetValue(c, new GameObject(f.Name) { active = false, isPlaceholder = true });
 						else if (t == typeof(Object)) continue;
 						else if (assets.Any(a => a.IsAssignableFrom(t)) && !t.IsAbstract) { var a = (Object)Activator.CreateInstance(t); a.name = f.Name; f.SetValue(c, a); }
-						else if (typeof(Component).IsAssignableFrom(t) && !typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && t.Namespace != null && t.Namespace.StartsWith("UnityEngine"))
-						{
-							var p = new GameObject(f.Name);
-							f.SetValue(c, t == typeof(Transform) || t == typeof(RectTransform) ? p.transform : p.GetComponent(t));
-						}
+						else if (GameObject.CarriedByArt(t)) f.SetValue(c, new GameObject(f.Name).GetComponent(t));
 					}
 		}
 

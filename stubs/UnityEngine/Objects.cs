@@ -74,12 +74,11 @@ namespace UnityEngine
 		public Component GetComponent(Type t)
 		{
 			foreach (var c in components) if (t.IsInstanceOfType(c)) return c;
-			// An engine component the object's art would carry is made blank; colliders and scripts never are.
-			if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t.Namespace != null && t.Namespace.StartsWith("UnityEngine")
-				&& !typeof(Collider).IsAssignableFrom(t) && !typeof(MonoBehaviour).IsAssignableFrom(t))
-				return AddComponent(t);
-			return null;
+			return CarriedByArt(t) ? AddComponent(t) : null;
 		}
+		/// <summary>An engine component the object's art would carry, made blank when missing; colliders and scripts never are.</summary>
+		internal static bool CarriedByArt(Type t) => typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t.Namespace != null && t.Namespace.StartsWith("UnityEngine")
+			&& !typeof(Collider).IsAssignableFrom(t) && !typeof(MonoBehaviour).IsAssignableFrom(t);
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 		public T GetComponentInChildren<T>()
 		{
