@@ -5,6 +5,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 public class ChaseTests : IDisposable
 {
@@ -14,21 +15,12 @@ public class ChaseTests : IDisposable
 	/// <summary>A run loaded with the prefs the garage leaves, up to the green light.</summary>
 	static void Run(string mode = "endless", int level = 0, int life = 0, string scene = "scene")
 	{
-		Play.Load(scene, () =>
-		{
-			PlayerPrefs.SetString("Mode", mode);
-			PlayerPrefs.SetInt("levels", level);
-			PlayerPrefs.SetString("Way", "oneWay");
-			PlayerPrefs.SetString("selectedCar", "orange");
-			PlayerPrefs.SetInt("Life", life);
-		});
+		Play.Run(mode, level, life: life, scene: scene);
 		Until(() => translate.startGame, 400);
 	}
 
 	static translate Car => Play.Find("playerCar").GetComponent<translate>();
 	static float Z => Car.transform.position.z;
-	static bool Live(string name) => Play.Find(name) != null;
-	static string Text(string name) => Play.Find(name).GetComponent<Text>().text;
 	static bool Shots(float y) => Engine.All.Any(g => g.name == "projectile" && g.transform.position.y == y);
 
 	/// <summary>Frame by frame until done (or the frames run out).</summary>

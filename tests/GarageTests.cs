@@ -3,6 +3,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 public class GarageTests
 {
@@ -13,8 +14,6 @@ public class GarageTests
 		Play.Do("wait 0.1");
 	}
 
-	static bool Live(string name) => Play.Find(name) != null;
-	static string Text(string name) => Play.Find(name).GetComponent<Text>().text;
 	static string Sprite(string name) => Play.Find(name).GetComponent<Image>().sprite.name;
 
 	/// <summary>Frame by frame until a scene load, so a run scene's frames do not follow it.</summary>

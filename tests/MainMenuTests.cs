@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 public class MainMenuTests : IDisposable
 {
@@ -12,8 +13,6 @@ public class MainMenuTests : IDisposable
 	public void Dispose() => Engine.log = Console.WriteLine;
 
 	static MainMenuScript Menu => UnityEngine.Object.FindObjectOfType<MainMenuScript>();
-	static string Text(string name) => Play.Find(name).GetComponent<Text>().text;
-	static bool Live(string name) => Play.Find(name) != null;
 	static void Open(Action prefs = null) { Play.Load("MainMenu 4", prefs); Play.Do("wait 0.1"); }
 
 	[Fact]

@@ -30,4 +30,20 @@ public static class Play
 	}
 
 	public static GameObject Find(string name) => Engine.FindLive(name);
+	public static bool Live(string name) => Find(name) != null;
+	public static string Text(string name) => Find(name).GetComponent<UnityEngine.UI.Text>().text;
+
+	/// <summary>A run's scene, loaded with the prefs the garage leaves.</summary>
+	public static void Run(string mode, int level = 0, string way = "oneWay", string car = "orange", int life = 0, string scene = "scene", int gamepad = 0)
+	{
+		Load(scene, () =>
+		{
+			PlayerPrefs.SetInt("Gamepad", gamepad);
+			PlayerPrefs.SetString("Mode", mode);
+			PlayerPrefs.SetInt("levels", level);
+			PlayerPrefs.SetString("Way", way);
+			PlayerPrefs.SetString("selectedCar", car);
+			PlayerPrefs.SetInt("Life", life);
+		});
+	}
 }

@@ -4,28 +4,14 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 public class RunTests
 {
-	static void Run(string mode, int level = 0, string way = "oneWay", string car = "orange", int life = 0, string scene = "scene", int gamepad = 0)
-	{
-		Play.Load(scene, () =>
-		{
-			PlayerPrefs.SetInt("Gamepad", gamepad);
-			PlayerPrefs.SetString("Mode", mode);
-			PlayerPrefs.SetInt("levels", level);
-			PlayerPrefs.SetString("Way", way);
-			PlayerPrefs.SetString("selectedCar", car);
-			PlayerPrefs.SetInt("Life", life);
-		});
-	}
-
 	static GameObject Rig => Play.Find("playerCar");
 	static translate Car => Rig.GetComponent<translate>();
 	static float Z => Rig.transform.position.z;
 	static float X => Rig.transform.position.x;
-	static bool Live(string name) => Play.Find(name) != null;
-	static string Text(string name) => Play.Find(name).GetComponent<Text>().text;
 
 	/// <summary>Frame by frame until the lights set startGame.</summary>
 	static void Green()

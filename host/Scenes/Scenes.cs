@@ -5,7 +5,6 @@ namespace Host
 {
 	public static partial class Scenes
 	{
-		public static readonly string[] Names = { "splash", "MainMenu 4", "SelectionScene 2", "scene", "scene 1", "AdScene" };
 
 		public static void Register()
 		{
