@@ -131,8 +131,8 @@ namespace Host
 			Add<revivePanelScript>(revive).rewardedScript = ad;
 			var bundle = revival.bundlePanel = Obj("bundlePanel", root, active: false);
 			Button("closeBundle", bundle.transform, revival.closeBundleFtn);
-			Button("keyVideo", bundle.transform, () => store.mediationVideoFtn());
-			Button("bundle", bundle.transform, () => store.inAppftn());
+			Button("keyVideo", bundle.transform, store.mediationVideoFtn);
+			Button("bundle", bundle.transform, store.inAppftn);
 
 			// Game over, level clear (with "next"), the stats both show, and the next level's loading bar.
 			control.gameOverPanel = Label("gameOverPanel", root, "Game Over").gameObject;

@@ -197,12 +197,11 @@ namespace UnityEngine
 		internal IEnumerable<Transform> Descendants() => new[] { this }.Concat(children.SelectMany(c => c.Descendants()));
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
-		Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
-		internal Vector3 worldScale => lossyScale;
-		public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
+		internal Vector3 worldScale => _parent == null ? localScale : Vector3.Scale(_parent.worldScale, localScale);
+		public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(worldScale, p);
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
-			Vector3 l = rotation.inverse * (p - position), s = lossyScale;
+			Vector3 l = rotation.inverse * (p - position), s = worldScale;
 			return new Vector3(s.x == 0 ? 0 : l.x / s.x, s.y == 0 ? 0 : l.y / s.y, s.z == 0 ? 0 : l.z / s.z);
 		}
 
