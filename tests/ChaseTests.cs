@@ -16,19 +16,10 @@ public class ChaseTests : IDisposable
 	static void Run(string mode = "endless", int level = 0, int life = 0, string scene = "scene")
 	{
 		Play.Run(mode, level, life: life, scene: scene);
-		Until(() => translate.startGame, 400);
+		Green();
 	}
 
-	static translate Car => Play.Find("playerCar").GetComponent<translate>();
-	static float Z => Car.transform.position.z;
 	static bool Shots(float y) => Engine.All.Any(g => g.name == "projectile" && g.transform.position.y == y);
-
-	/// <summary>Frame by frame until done (or the frames run out).</summary>
-	static void Until(Func<bool> done, int frames = 1200)
-	{
-		for (int i = 0; i < frames && !done(); i++) Play.Do("wait 0.033");
-		Assert.True(done());
-	}
 
 	/// <summary>Steers into the first car of the left lane.</summary>
 	static void Crash()
@@ -194,7 +185,7 @@ public class ChaseTests : IDisposable
 		Play.Load("scene", () => PlayerPrefs.SetString("Mode", "endless"));
 		Play.Do("wait 0.033");
 		if (tap.EndsWith("Ad")) Play.Find("VRAd(Clone)").SetActive(false);
-		Until(() => translate.startGame, 400);
+		Green();
 		Crash();
 		Play.Do(tap);
 		Assert.Equal("AdScene", Application.loadedLevelName);

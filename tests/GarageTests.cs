@@ -19,7 +19,7 @@ public class GarageTests
 	/// <summary>Frame by frame until a scene load, so a run scene's frames do not follow it.</summary>
 	static string Loaded()
 	{
-		for (int i = 0; i < 60 && Application.loadedLevelName == "SelectionScene 2"; i++) Play.Do("wait 0.033");
+		Until(() => Application.loadedLevelName != "SelectionScene 2", 60);
 		return Application.loadedLevelName;
 	}
 

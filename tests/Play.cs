@@ -33,6 +33,20 @@ public static class Play
 	public static bool Live(string name) => Find(name) != null;
 	public static string Text(string name) => Find(name).GetComponent<UnityEngine.UI.Text>().text;
 
+	/// <summary>Frame by frame until done (or the frames run out).</summary>
+	public static void Until(Func<bool> done, int frames = 1200)
+	{
+		for (int i = 0; i < frames && !done(); i++) Do("wait 0.033");
+		Assert.True(done());
+	}
+
+	/// <summary>Frame by frame until the lights set startGame.</summary>
+	public static void Green() => Until(() => translate.startGame, 400);
+
+	/// <summary>The player's car in a run, and how far along the road it is.</summary>
+	public static translate Car => Find("playerCar").GetComponent<translate>();
+	public static float Z => Car.transform.position.z;
+
 	/// <summary>A run's scene, loaded with the prefs the garage leaves.</summary>
 	public static void Run(string mode, int level = 0, string way = "oneWay", string car = "orange", int life = 0, string scene = "scene", int gamepad = 0)
 	{

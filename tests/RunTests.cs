@@ -9,16 +9,7 @@ using static Play;
 public class RunTests
 {
 	static GameObject Rig => Play.Find("playerCar");
-	static translate Car => Rig.GetComponent<translate>();
-	static float Z => Rig.transform.position.z;
 	static float X => Rig.transform.position.x;
-
-	/// <summary>Frame by frame until the lights set startGame.</summary>
-	static void Green()
-	{
-		for (int i = 0; i < 400 && !translate.startGame; i++) Play.Do("wait 0.033");
-		Assert.True(translate.startGame);
-	}
 
 	/// <summary>Frame by frame until the player's car reaches z (or the frames run out).</summary>
 	static void DriveTo(float z, int frames = 3000)
@@ -134,7 +125,7 @@ public class RunTests
 	/// <summary>Frame by frame until the player's car has passed that car.</summary>
 	static void Pass(Transform car)
 	{
-		for (int i = 0; i < 600 && Z < car.position.z + 0.5f; i++) Play.Do("wait 0.033");
+		Until(() => Z >= car.position.z + 0.5f, 600);
 	}
 
 	[Fact]
@@ -168,7 +159,7 @@ public class RunTests
 		Run("Levels", 1);
 		Green();
 		Play.Do("axis Vertical 1");
-		for (int i = 0; i < 1500 && !Live("levelClearPanel"); i++) Play.Do("wait 0.033");
+		Until(() => Live("levelClearPanel"), 1500);
 		Assert.Equal((1000, 1000, "true"), (scoreScript.score, scoreScript.reward, PlayerPrefs.GetString("level2Unlocked")));
 		Assert.Contains("rewardGameObject: \"Reward\"", Play.Do("look"));
 		Play.Do("wait 2.1");
@@ -244,13 +235,6 @@ public class RunTests
 		Assert.Contains("levelNameBG: image levelName7", Play.Do("look"));
 	}
 
-	/// <summary>Frame by frame until the time trial's timer reads that text.</summary>
-	static void Timer(string text)
-	{
-		for (int i = 0; i < 1500 && Text("trailTimer") != text; i++) Play.Do("wait 0.033");
-		Assert.Equal(text, Text("trailTimer"));
-	}
-
 	[Fact]
 	public void J22_TimeTrialRunsOutRedThenCrashes_ReviveAddsFifteen()
 	{
@@ -261,11 +245,11 @@ public class RunTests
 		Play.Do("wait 0.1");
 		Assert.Equal("00 : 29", Text("trailTimer"));
 		Play.Do("axis Vertical -1");
-		Timer("00 : 07");
+		Until(() => Text("trailTimer") == "00 : 07", 1500);
 		Assert.Equal(new Color(0, 1, 0), Play.Find("trailTimer").GetComponent<Text>().color);
-		Timer("00 : 06");
+		Until(() => Text("trailTimer") == "00 : 06", 1500);
 		Assert.Equal(Color.red, Play.Find("trailTimer").GetComponent<Text>().color);
-		for (int i = 0; i < 300 && !Car.isDead; i++) Play.Do("wait 0.033");
+		Until(() => Car.isDead, 300);
 		Assert.True(Car.timerOver && Live("trailTimeOver") && Live("revivePanel"));
 		Play.Do("tap revive");
 		Assert.Equal("00 : 14", Text("trailTimer"));
@@ -292,7 +276,7 @@ public class RunTests
 		Run("endless");
 		Green();
 		var hurdle = Play.Find("hurdle 1").GetComponent<Rigidbody>();
-		for (int i = 0; i < 150 && hurdle.velocity == Vector3.zero; i++) Play.Do("wait 0.033");
+		Until(() => hurdle.velocity != Vector3.zero, 150);
 		Assert.InRange(hurdle.velocity.y, 4, 4.2f);
 		Assert.InRange(hurdle.velocity.z, 8, 8.2f);
 		Assert.Equal(RigidbodyConstraints.None, hurdle.constraints);
@@ -308,7 +292,7 @@ public class RunTests
 		Pass(group.FindChild("pickup 1"));
 		Play.Do("tilt 1", "wait 0.27", "tilt 0");
 		var crate = group.FindChild("crate 1");
-		for (int i = 0; i < 300 && !Car.isDead; i++) Play.Do("wait 0.033");
+		Until(() => Car.isDead, 300);
 		Assert.True(crate.GetChild(1).gameObject.activeInHierarchy && !crate.GetChild(0).gameObject.activeSelf);
 		foreach (Transform piece in crate.GetChild(1))
 		{
