@@ -85,6 +85,7 @@ public class revivalScript : MonoBehaviour {
 		// The life is spent before anything else is restored; this is also reached straight from
 		// rewardedVideo after a "key" reward adds a life.
 		PlayerPrefs.SetInt ("Life", PlayerPrefs.GetInt("Life") - 1);
+		revivePanelScript.revivePanelInstance.canclInvokeFtn();
 		revivePanel.SetActive (false);
 		leftrevivePanel.SetActive (false);
 		bundlePanel.SetActive (false);

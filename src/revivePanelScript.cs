@@ -9,7 +9,7 @@ public class revivePanelScript : MonoBehaviour {
     public RewardDemoScript rewardedScript;
 
 	/// <summary>
-	/// The last enabled panel registers itself here so RewardDemoScript can cancel the timeout.
+	/// The last enabled panel registers itself here so RewardDemoScript and revivalScript can cancel the timeout.
 	/// </summary>
 	public static revivePanelScript revivePanelInstance;
 

@@ -145,6 +145,9 @@ public class ChaseTests : IDisposable
 		Play.Do("tap revive", "tilt 1", "wait 0.3", "tilt 0", "wait 1");
 		Assert.Equal((0, 1f, 1f), (PlayerPrefs.GetInt("Life"), Time.timeScale, Car.healthbar.fillAmount));
 		Assert.True(Live("gamePlayPanel") && !Live("revivePanel") && !Car.isDead && Z > z + 3);
+		// The revive panel's 22 s timeout goes with the revive: speeding on, the run is still on 25 s later.
+		Play.Do("axis Vertical 1", "wait 25");
+		Assert.Equal("scene", Application.loadedLevelName);
 	}
 
 	[Theory]
