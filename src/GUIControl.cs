@@ -341,7 +341,6 @@ public class GUIControl : MonoBehaviour {
 		// Adds the session score to the saved cash total and saves before the scene changes.
 		PlayerPrefs.SetInt("cash", PlayerPrefs.GetInt("cash") + scoreScript.score);
 		PlayerPrefs.Save();
-		Application.LoadLevel(Application.loadedLevel);
 
 		// Ad calls are skipped when "bundlePurchase" is saved as the string "true".
 		if(!PlayerPrefs.GetString("bundlePurchase").Equals("true")) {

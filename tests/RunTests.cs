@@ -230,7 +230,11 @@ public class RunTests
 		Assert.True(Engine.Tap("next"));
 		Assert.Equal(("levelName7", "levelDescription7"), (control.levelNameBG.sprite.name, control.levelDescriptionBG.sprite.name));
 		Assert.Equal((7, 7500), (PlayerPrefs.GetInt("levels"), PlayerPrefs.GetInt("cash")));
-		Play.Do("wait 1.2");
+		// The run stays until the next level's scene loads, once, at the end of the loading bar.
+		Play.Do("wait 0.5");
+		Assert.True(Live("nextLevelPanel") && control == GUIControl.instance);
+		Assert.InRange(Play.Find("loadingBarFG").GetComponent<Image>().fillAmount, 0.1f, 0.89f);
+		Play.Do("wait 0.7");
 		Assert.Equal("scene 1", Application.loadedLevelName);
 		Assert.Contains("levelNameBG: image levelName7", Play.Do("look"));
 	}
