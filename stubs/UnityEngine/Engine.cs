@@ -45,6 +45,8 @@ namespace UnityEngine
 		{
 			if (index < 0 || index >= buildList.Count) throw new ArgumentException("No scene " + index + " in the build list");
 			pendingLoad = index;
+			foreach (var op in loads) { op.progress = 1f; op.isDone = true; }
+			loads.Clear();
 		}
 		internal static AsyncOperation RequestLoadAsync(int index)
 		{
@@ -143,7 +145,7 @@ namespace UnityEngine
 			if (building || g.prefab) return;
 			var all = g.transform.Descendants().Select(t => t.gameObject).ToList();
 			if (!was && g.activeInHierarchy) { foreach (var x in all) if (x.activeInHierarchy) Wake(x); }
-			else if (was && !g.activeInHierarchy) foreach (var x in all) if (x.active) Sleep(x);
+			else if (was && !g.activeInHierarchy) foreach (var x in all) Sleep(x);
 		}
 
 		internal static void ComponentAdded(Component c)
