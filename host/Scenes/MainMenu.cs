@@ -106,13 +106,11 @@ namespace Host
 			var tick = Add<Spinsound>(pointer);
 			tick.pointer = pointer.transform;
 			tick.parentSpinner = wheel.transform;
-			// The wheel kit's spin button is not among the files: here it only sets the wheel turning,
-			// or, with no tickets, opens the insufficient-tickets panel. No ticket is spent, no prize given.
-			Button("spinWheel", menu.spinPanel.transform, () =>
-			{
-				if (PlayerPrefs.GetInt("tickets") > 0) body.angularVelocity = new Vector3(0, 0, 6);
-				else menu.openInsufficientTicketFtn();
-			});
+			// The wheel kit's spin button (a stand-in in stubs/).
+			var spin = Add<SpinWheel>(wheel);
+			spin.wheel = body;
+			spin.noTickets = menu.openInsufficientTicketFtn;
+			Button("spinWheel", menu.spinPanel.transform, spin.Spin);
 
 			// The scenery: the cars drive in, clouds drift, a prop spins, the VR view is hidden.
 			var cars = Add<policeCarMenu>(Obj("menuCars"));
