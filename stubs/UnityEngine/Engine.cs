@@ -314,7 +314,7 @@ namespace UnityEngine
 			foreach (var op in loads.ToList())
 			{
 				op.progress = Math.Min(0.9f, op.progress + dt * 0.9f);
-				if (op.progress >= 0.9f) { loads.Clear(); op.isDone = true; pendingLoad = op.scene; break; }
+				if (op.progress >= 0.9f) { RequestLoad(op.scene); break; }
 			}
 			if (pendingLoad >= 0) LoadNow(pendingLoad);
 		}
