@@ -222,6 +222,8 @@ public class GUIControl : MonoBehaviour {
 		gamePlayPanel.SetActive (false);
 		leftgamePlayPanel.SetActive (false);
 		OpenstatPanel ();
+		// The revive offer stopped time, and the end scene is invoked in scaled time.
+		Time.timeScale = 1.0F;
 		Invoke("LoadVSAds",2.0f);
 
 	}

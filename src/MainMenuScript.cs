@@ -505,6 +505,7 @@ public class MainMenuScript : MonoBehaviour
     }
     void showBar()
     {
+        CancelInvoke("hideBar");
         bottomBar.gameObject.SetActive(true);
         // Each time the bar is shown, it returns to the same fixed anchored position.
         bottomBar.GetComponent<Image>().rectTransform.anchoredPosition = new Vector3(-196f, 39.0f, 0f);
@@ -528,6 +529,7 @@ public class MainMenuScript : MonoBehaviour
 
             isBarActive = false;
             bottomBar.GetComponent<Animation>().Play(closeBar.name, PlayMode.StopAll);
+            isBarOpen = !isBarOpen;
         }
         else
         {
@@ -535,11 +537,10 @@ public class MainMenuScript : MonoBehaviour
             {
                 isBarActive = true;
                 bottomBar.GetComponent<Animation>().Play(openBar.name, PlayMode.StopAll);
-
+                isBarOpen = !isBarOpen;
             }
 
         }
-        isBarOpen = !isBarOpen;
     }
     public void clickFtn()
     {

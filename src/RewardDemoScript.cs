@@ -69,11 +69,12 @@ public class RewardDemoScript : MonoBehaviour {
 
 
     /// <summary>
-    /// Loads a new clone without destroying the failed one, and leaves its handlers attached.
+    /// Destroys the failed clone, with its handlers, and loads a new one.
     /// </summary>
     void OnAdFailedToLoad()
     {
         adStarted = false;
+        Destroy(cloneAd);
         loadAd();
     }
 

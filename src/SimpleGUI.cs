@@ -27,7 +27,7 @@ public class SimpleGUI : MonoBehaviour
         // Sizes follow screen width, and height is width * 154 / 152 to keep the button art's
         // proportions. On a 1280-wide screen the small button is 153.6 x 155.6.
         smallrestartRect = new Rect(Screen.width * 0.2f, Screen.height * 0.47f, Screen.width * 0.12f, Screen.width * 0.12f * 154 / 152);
-        bigrestartRect = new Rect(Screen.width * 0.2f - 0.1f, Screen.height * 0.46f, Screen.width * 0.14f, Screen.width * 0.14f * 154 / 152);
+        bigrestartRect = new Rect(Screen.width * 0.19f, Screen.height * 0.46f, Screen.width * 0.14f, Screen.width * 0.14f * 154 / 152);
 
         smallresumeRect = new Rect(Screen.width * 0.64f, Screen.height * 0.47f, Screen.width * 0.12f, Screen.width * 0.12f * 154 / 152);
         bigresumeRect = new Rect(Screen.width * 0.63f, Screen.height * 0.46f, Screen.width * 0.14f, Screen.width * 0.14f * 154 / 152);
@@ -75,7 +75,7 @@ public class SimpleGUI : MonoBehaviour
             else if (IsPause == false)
             {
                 Time.timeScale = 1f;
-                if (PlayerPrefs.GetString("SoundOn") == "True")
+                if (PlayerPrefs.GetString("SoundOn") != "False")
                 {
                     AudioListener.volume = 1;
                 }
@@ -117,7 +117,7 @@ public class SimpleGUI : MonoBehaviour
             if (GUI.Button(resumeRect, "", skin.customStyles[5]))
             {
                 IsPause = false;
-                if (PlayerPrefs.GetString("SoundOn") == "True")
+                if (PlayerPrefs.GetString("SoundOn") != "False")
                 {
                     AudioListener.volume = 1;
                 }

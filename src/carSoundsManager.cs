@@ -37,20 +37,23 @@ public class carSoundsManager : MonoBehaviour {
 		if(!engineSound.isPlaying)
 			engineSound.Play();
 
-		// At exactly 30 no branch matches, so the previous clip stays in place.
+		// At exactly 30 no branch matches, so the previous clip stays in place. Changing the clip
+		// stops the source, so it is set only when the band changes, and the isPlaying check
+		// restarts it on the next frame.
 		if(playerScript.speed_now<10)
 		{
-			engineSound.clip = lowSound;
+			if(engineSound.clip != lowSound)
+				engineSound.clip = lowSound;
 		}
 		else if(playerScript.speed_now>30)
 		{
-			// Changing the clip here stops the source, and the isPlaying check restarts it on the
-			// next frame.
-			engineSound.clip = fastSound;
+			if(engineSound.clip != fastSound)
+				engineSound.clip = fastSound;
 		}
 		else if(playerScript.speed_now<30)
 		{
-			engineSound.clip = midSound;
+			if(engineSound.clip != midSound)
+				engineSound.clip = midSound;
 		}
 
 	}

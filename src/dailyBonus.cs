@@ -76,9 +76,6 @@ public class dailyBonus : MonoBehaviour
 		PlayerPrefs.SetString("Day" + day + "Bonus", "true");
 		
 		GetComponent<AudioSource>().PlayOneShot(dailyBonusSound);
-		// Save runs before the rewards are added, so the cash and ticket changes are written only
-		// on a later save.
-		PlayerPrefs.Save();
 		if(day==1)
 		{
 			PlayerPrefs.SetInt("tickets",PlayerPrefs.GetInt("tickets")+1);
@@ -102,6 +99,7 @@ public class dailyBonus : MonoBehaviour
 			// which is why done[4] is skipped below.
 			resetDailyBonus();
 		}
+		PlayerPrefs.Save();
 		if(day!=4)
 			done[day].SetActive(true);
 		get[day].SetActive(false);

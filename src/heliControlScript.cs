@@ -68,15 +68,15 @@ public class heliControlScript : MonoBehaviour
 
     /// <summary>
     /// Runs 3 seconds after the heli passed 50 units ahead. If the player has not slowed since
-    /// then, following pauses for 8 seconds.
+    /// then, following pauses for 8 seconds; either way the next check is allowed 8 seconds later.
     /// </summary>
     void stopfollowftn()
     {
         if (playerScript.speed_now >= playercurrentspeed)
         {
             stopfollow = true;
-            Invoke("startfollowftn", 8f);
         }
+        Invoke("startfollowftn", 8f);
 
     }
 
@@ -343,9 +343,10 @@ public class heliControlScript : MonoBehaviour
                 }
                 else
                 {
-                    // No lower bound here: speed keeps falling until the heli is 1 unit behind the
-                    // player and takes the player's speed.
-                    speed -= 0.5f;
+                    if (speed >= 1)
+                    {
+                        speed -= 0.5f;
+                    }
                     if (transform.position.z < player.transform.position.z - 1 && playerSpeedOnce)
                     {
                         CancelInvoke("resetMatchSpeed");
@@ -424,7 +425,7 @@ public class heliControlScript : MonoBehaviour
         if (translate.gameMode.Equals("Play") && translate.startGame && !playerScript.isCaught)
         {
             adjustSpeed();
-            transform.Translate(transform.forward * speed * Time.deltaTime);
+            transform.Translate(Vector3.forward * speed * Time.deltaTime, Space.World);
             // Overwrites x and y after Translate, so only the z movement is kept.
             transform.position = new Vector3(0, 12, transform.position.z);
         }

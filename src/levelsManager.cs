@@ -175,9 +175,10 @@ public class levelsManager : MonoBehaviour
 			carUpdatedPosition=playerPosition*imageTotalDistance/totalDistance;
 			
 			CareerFG.fillAmount = (playerPosition)/totalDistance;
+			leftCareerFG.fillAmount = (playerPosition)/totalDistance;
 			if(translate.gameMode.Equals("Play"))
 			{
-				if(!level7)
+				if(level4 || level5 || level1 || level6)
 				{
 					if(timer>0)
 					{
@@ -289,6 +290,7 @@ public class levelsManager : MonoBehaviour
 				}
 			
 			carImage.transform.localPosition=new Vector3(carUpdatedPosition-280f,carImage.transform.localPosition.y,carImage.transform.localPosition.z);
+			leftcarImage.transform.localPosition=new Vector3(carUpdatedPosition-280f,leftcarImage.transform.localPosition.y,leftcarImage.transform.localPosition.z);
 			
 			// Passing the checkpoint by one unit ends the level; levelTriggerFtn clears it only when
 			// the goal is met.

@@ -140,13 +140,14 @@ public class policeAttackScript : MonoBehaviour {
 
     /// <summary>
     /// Runs 3 seconds after the police drew ahead. If the player has not slowed below the speed
-    /// recorded then, the police stops tracking them for 15 seconds.
+    /// recorded then, the police stops tracking them for 15 seconds; either way the next check is
+    /// allowed 15 seconds later.
     /// </summary>
     void stopfollowftn(){
         if (playerScript.speed_now >= playercurrentspeed ) {
             stopfollow = true;
-            Invoke ("startfollowftn", 15f);
         }
+        Invoke ("startfollowftn", 15f);
     }
 
     void startfollowftn(){
@@ -379,9 +380,9 @@ public class policeAttackScript : MonoBehaviour {
                     }
                 }
                 else{
-                    // While the police is not following, it has no lower speed limit here, so
-                    // speed can go negative until follow resumes.
-                    speed -= 0.5f;
+                    if (speed >= 1) {
+                        speed -= 0.5f;
+                    }
 
                     if (transform.position.z < player.transform.position.z - 1) {
 

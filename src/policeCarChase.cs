@@ -63,8 +63,7 @@ public class policeCarChase : MonoBehaviour {
 
         while (true)
         {
-            // The new Y angle is lerped from the current X angle, not the current Y.
-            child.transform.localEulerAngles = new Vector3(0, Mathf.Lerp(child.transform.localEulerAngles.x, 60, 30 * Time.deltaTime), 0);
+            child.transform.localEulerAngles = new Vector3(0, Mathf.Lerp(child.transform.localEulerAngles.y, 60, 30 * Time.deltaTime), 0);
             yield return new WaitForSeconds(0.1f);
         }
     }
@@ -126,7 +125,7 @@ public class policeCarChase : MonoBehaviour {
             float step = caughtSpeed * Time.deltaTime;
             // Lerp uses the per-frame move distance as its fraction, so faster catches swing the
             // car round quicker.
-            child.localEulerAngles = new Vector3(child.localEulerAngles.x, Mathf.Lerp(child.localEulerAngles.x, rotateAngle, step), child.localEulerAngles.z); 
+            child.localEulerAngles = new Vector3(child.localEulerAngles.x, Mathf.LerpAngle(child.localEulerAngles.y, rotateAngle, step), child.localEulerAngles.z); 
         }
 
     }

@@ -76,8 +76,8 @@ public class policeCarControl : MonoBehaviour {
         // the speed was sampled.
         if (playerScript.speed_now>=playercurrentspeed){
             stopfollow = true;
-            Invoke("startfollowftn", 15);
         }
+        Invoke("startfollowftn", 15);
     }
 
     void startfollowftn() {
@@ -159,7 +159,7 @@ public class policeCarControl : MonoBehaviour {
                             adopt_player_speed();
 
                             // stopfollowOnce limits this to one pending check; startfollowftn
-                            // re-arms it 15 seconds after a pause begins.
+                            // re-arms it 15 seconds after the check, whether it paused or not.
                             if (stopfollowOnce)
                             {
                                 stopfollowOnce = false;

@@ -21,6 +21,7 @@ public class revivePanelScript : MonoBehaviour {
     /// The timer restarts each time the panel is shown.
     /// </summary>
     void OnEnable(){
+        CancelInvoke ("gameOver");
         Invoke ("gameOver", 22f);
     }
 

@@ -165,8 +165,6 @@ public class translate : MonoBehaviour {
 	}
 
 	public void gameoverFtn () {
-		// The revive offer stopped time; the game-over panel needs it to move on.
-		Time.timeScale = 1;
 		GUIControl.instance.gameOverFtn ();
 	}
 

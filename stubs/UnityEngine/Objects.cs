@@ -220,10 +220,13 @@ namespace UnityEngine
 		public Vector3 forward => rotation * Vector3.forward;
 
 		public void Translate(Vector3 v) => position += rotation * v;
+		public void Translate(Vector3 v, Space relativeTo) => position += relativeTo == Space.World ? v : rotation * v;
 		public void Rotate(float x, float y, float z) => localRotation = localRotation * Quaternion.Euler(x, y, z);
 		public void LookAt(Transform t) => LookAt(t.position);
 		public void LookAt(Vector3 p) => rotation = Quaternion.LookRotation(p - position);
 	}
+
+	public enum Space { World, Self }
 
 	public class RectTransform : Transform
 	{
