@@ -55,6 +55,21 @@ public class ChaseTests : IDisposable
 		Assert.True(Car.isCaught && Live("revivePanel"));
 	}
 
+	[Fact]
+	public void J23_ASlowedPlayerGetsNoPauseButTheNextCheckComes15sLater()
+	{
+		Run();
+		Until(() => Live("warningText"));
+		// Slowed in the 2 s after the police drew ahead: no pause; the player gets ahead by boosting.
+		Play.Do("axis Vertical -1", "wait 2.2", "axis Vertical 1");
+		Until(() => !Live("warningText"));
+		Play.Do("wait 15", "axis Vertical 0");
+		Until(() => Live("warningText"), 900);
+		// Steady for 2 s: the police pauses its chase, so once passed it stays behind.
+		Play.Do("wait 2.5", "axis Vertical 1", "wait 1.5", "axis Vertical 0", "wait 6");
+		Assert.True(!Live("warningText") && Play.Find("policeCar").transform.position.z < Z);
+	}
+
 	[Theory]
 	[InlineData(1f)]
 	[InlineData(0.1f)]
@@ -106,6 +121,24 @@ public class ChaseTests : IDisposable
 		Until(() => cars.All(c => c.position.z < Z - 1), 600);
 		Play.Do("wait 2.1");
 		Assert.False(Shots(0));
+	}
+
+	[Theory]
+	[InlineData(7, "policeCarAttack1")]
+	[InlineData(8, "helicopter")]
+	public void J24_J25_AChaserThatStopsFollowingSlowsButNeverFliesBackwards(int level, string name)
+	{
+		Run("Levels", level, scene: "scene 1");
+		// Boosting on level 8 takes the helicopter more than 50 ahead, where its pause is checked.
+		if (level == 8) Play.Do("axis Vertical 1");
+		Until(() => Live(name), 300);
+		var chaser = Play.Find(name).transform;
+		for (int i = 0; i < 750; i++)
+		{
+			float z = chaser.position.z;
+			Play.Do("wait 0.033");
+			Assert.True(chaser.position.z >= z);
+		}
 	}
 
 	[Fact]
@@ -214,6 +247,16 @@ public class ChaseTests : IDisposable
 		Assert.DoesNotContain("gui button", Play.Do("look"));
 		Play.Do("tap resume");
 		Assert.Equal("Play", translate.gameMode);
+	}
+
+	[Fact]
+	public void J28_TheOverlayPausedBeforeTheStartResumesWithSound()
+	{
+		Play.Run("endless");
+		Play.Do("wait 0.1", "key Escape");
+		Assert.Equal((0f, 0f), (Time.timeScale, AudioListener.volume));
+		Play.Do("key Escape");
+		Assert.Equal((1f, 1f), (Time.timeScale, AudioListener.volume));
 	}
 
 	[Theory]

@@ -64,7 +64,7 @@ public class RunTests
 
 		Play.Do("wait 3");
 		Assert.Equal(25, Car.speed_now);
-		Assert.Equal("midSound", engine.clip.name);
+		Assert.Equal(("midSound", true), (engine.clip.name, engine.isPlaying));
 		Assert.Equal(Z - 10, Play.Find("cameraRig").transform.position.z, 0);
 		Play.Do("axis Vertical 1", "wait 2.5");
 		Assert.True(Car.applyingBoost && Car.speed_now > 30 && cam.localPosition.z < 0);
@@ -217,6 +217,18 @@ public class RunTests
 		Assert.True(Car.isCaught);
 		Play.Do("wait 2.5");
 		Assert.Equal(("", false), (PlayerPrefs.GetString("level3Unlocked"), translate.levelClear));
+	}
+
+	[Fact]
+	public void J21_LevelsWithoutATimerNeverWarnOfTimeRunningOut()
+	{
+		Run("Levels", 2);
+		Green();
+		UnityEngine.Object.FindObjectOfType<startlightsShow>().policeCar = new GameObject("no chase");
+		Play.Do("axis Vertical -1", "wait 75");
+		var levels = UnityEngine.Object.FindObjectOfType<levelsManager>();
+		Assert.False(Car.isCaught || Car.isDead || levels.timerImage.GetComponent<Animation>().IsPlaying("timerImageAnimation"));
+		Assert.NotEqual(Color.red, levels.timerText.color);
 	}
 
 	[Fact]
