@@ -179,6 +179,9 @@ public class RunTests
 		Assert.Equal(("AdScene", 1, ""), (Application.loadedLevelName, PlayerPrefs.GetInt("isGameOver"), PlayerPrefs.GetString("level3Unlocked")));
 	}
 
+	/// <summary>The chaser stays away: whether it catches a braking car first is the chase's job (J23).</summary>
+	static void NoChase() => UnityEngine.Object.FindObjectOfType<startlightsShow>().policeCar = new GameObject("no chase");
+
 	static void ToCheckpoint(float past)
 	{
 		var checkpoint = Play.Find("levelclearTrigger").transform.position;
@@ -224,7 +227,7 @@ public class RunTests
 	{
 		Run("Levels", 2);
 		Green();
-		UnityEngine.Object.FindObjectOfType<startlightsShow>().policeCar = new GameObject("no chase");
+		NoChase();
 		Play.Do("axis Vertical -1", "wait 75");
 		var levels = UnityEngine.Object.FindObjectOfType<levelsManager>();
 		Assert.False(Car.isCaught || Car.isDead || levels.timerImage.GetComponent<Animation>().IsPlaying("timerImageAnimation"));
@@ -256,8 +259,7 @@ public class RunTests
 	{
 		Run("timeTrail", life: 1);
 		Green();
-		// The chaser stays away: whether it catches a braking car first is the chase's job (J23).
-		UnityEngine.Object.FindObjectOfType<startlightsShow>().policeCar = new GameObject("no chase");
+		NoChase();
 		Play.Do("wait 0.1");
 		Assert.Equal("00 : 29", Text("trailTimer"));
 		Play.Do("axis Vertical -1");
