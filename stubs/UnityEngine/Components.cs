@@ -65,24 +65,15 @@ namespace UnityEngine
 
 	[Flags]
 	public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Force }
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
-		public float mass = 1f;
 		public bool isKinematic;
 		public RigidbodyConstraints constraints;
-		public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
-		{
-			switch (mode)
-			{
-				case ForceMode.Force: velocity += f * (Time.fixedDeltaTime / mass); break;
-				case ForceMode.Acceleration: velocity += f * Time.fixedDeltaTime; break;
-				case ForceMode.Impulse: velocity += f / mass; break;
-				default: velocity += f; break;
-			}
-		}
+		/// <summary>A force over one physics step, on a body of mass 1.</summary>
+		public void AddForce(Vector3 f, ForceMode mode) => velocity += f * Time.fixedDeltaTime;
 		internal void Step(float dt)
 		{
 			if (isKinematic || dt <= 0) return;
@@ -113,10 +104,9 @@ namespace UnityEngine
 			}
 		}
 		internal virtual Vector3 Size => Vector3.one;
-		internal virtual Vector3 Center => Vector3.zero;
 		internal bool Overlaps(Collider o)
 		{
-			Vector3 a = transform.TransformPoint(Center), b = o.transform.TransformPoint(o.Center);
+			Vector3 a = transform.position, b = o.transform.position;
 			Vector3 sa = Vector3.Scale(Size, transform.worldScale), sb = Vector3.Scale(o.Size, o.transform.worldScale);
 			return Math.Abs(a.x - b.x) * 2 < Math.Abs(sa.x) + Math.Abs(sb.x)
 				&& Math.Abs(a.y - b.y) * 2 < Math.Abs(sa.y) + Math.Abs(sb.y)
@@ -127,9 +117,7 @@ namespace UnityEngine
 	public class BoxCollider : Collider
 	{
 		public Vector3 size = Vector3.one;
-		public Vector3 center = Vector3.zero;
 		internal override Vector3 Size => size;
-		internal override Vector3 Center => center;
 	}
 
 	public class Collision
