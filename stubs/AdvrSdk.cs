@@ -60,7 +60,6 @@ public class CubeManager : MonoBehaviour {
 	}
 
 	public void StartCubeMode () {
-		FindParts ();
 		playing = true;
 		played = 0f;
 		if (events != null) events.ReportVideoStart ();
@@ -74,7 +73,8 @@ public class CubeManager : MonoBehaviour {
 		if (settings != null && settings.isReward && events != null) events.ReportRewardFinished ();
 	}
 
-	// Looked up on this copy (never kept from the prefab): on this object or one above it.
+	// Looked up on this copy when it starts (never kept from the prefab): on this object or one
+	// above it. StartCubeMode comes only after the load that Start reports.
 	void FindParts () {
 		events = FindUp<AdvrEventSystem> ();
 		settings = FindUp<CubeSettings> ();
