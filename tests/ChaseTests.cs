@@ -21,13 +21,6 @@ public class ChaseTests : IDisposable
 
 	static bool Shots(float y) => Engine.All.Any(g => g.name == "projectile" && g.transform.position.y == y);
 
-	/// <summary>Steers into the first car of the left lane.</summary>
-	static void Crash()
-	{
-		Play.Do("tilt -1", "wait 0.27", "tilt 0");
-		Until(() => Car.isDead, 300);
-	}
-
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]

@@ -47,6 +47,13 @@ public static class Play
 	public static translate Car => Find("playerCar").GetComponent<translate>();
 	public static float Z => Car.transform.position.z;
 
+	/// <summary>Steers into the next car ahead in the left lane (tilt -1) or the right (tilt 1), till the crash.</summary>
+	public static void Crash(int tilt = -1)
+	{
+		Do("tilt " + tilt, "wait 0.27", "tilt 0");
+		Until(() => Car.isDead, 300);
+	}
+
 	/// <summary>A run's scene, loaded with the prefs the garage leaves.</summary>
 	public static void Run(string mode, int level = 0, string way = "oneWay", string car = "orange", int life = 0, string scene = "scene", int gamepad = 0)
 	{

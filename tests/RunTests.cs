@@ -107,9 +107,8 @@ public class RunTests
 		Green();
 		var group = Play.Find("one way traffic A").transform;
 		var hit = group.GetChild(0);
-		Play.Do("tilt -1", "wait 0.27", "tilt 0");
-		DriveTo(1000, 150);
-		Assert.True(Car.isDead && Live("revivePanel") && !hit.GetChild(0).gameObject.activeSelf && hit.GetChild(1).gameObject.activeSelf);
+		Crash();
+		Assert.True(Live("revivePanel") && !hit.GetChild(0).gameObject.activeSelf && hit.GetChild(1).gameObject.activeSelf);
 		Assert.Equal(0, Time.timeScale);
 		Play.Do("tap revive", "tilt 1", "wait 0.27", "tilt 0");
 		float z = group.position.z, before = z;
@@ -308,9 +307,8 @@ public class RunTests
 
 		var group = Play.Find("one way traffic A").transform;
 		Pass(group.FindChild("pickup 1"));
-		Play.Do("tilt 1", "wait 0.27", "tilt 0");
 		var crate = group.FindChild("crate 1");
-		Until(() => Car.isDead, 300);
+		Crash(1);
 		Assert.True(crate.GetChild(1).gameObject.activeInHierarchy && !crate.GetChild(0).gameObject.activeSelf);
 		foreach (Transform piece in crate.GetChild(1))
 		{
