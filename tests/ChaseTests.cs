@@ -1,4 +1,4 @@
-// J23-J28, J30: the police chase, the attack police and the helicopter, crash and revive, the VR ad,
+// The police chase, the attack police and the helicopter, crash and revive, the VR ad,
 // pause, and the key video during a run, through the host's own builders and commands.
 using System;
 using System.Linq;
@@ -24,7 +24,7 @@ public class ChaseTests : IDisposable
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
-	public void J23_PoliceCatchUpAndCountDown_ArrestUnlessThePlayerGetsAhead(bool getAhead)
+	public void PoliceCatchUpAndCountDown_ArrestUnlessThePlayerGetsAhead(bool getAhead)
 	{
 		Run();
 		Until(() => Live("policeCar"), 300);
@@ -49,7 +49,7 @@ public class ChaseTests : IDisposable
 	}
 
 	[Fact]
-	public void J23_ASlowedPlayerGetsNoPauseButTheNextCheckComes15sLater()
+	public void ASlowedPlayerGetsNoPauseButTheNextCheckComes15sLater()
 	{
 		Run();
 		Until(() => Live("warningText"));
@@ -66,7 +66,7 @@ public class ChaseTests : IDisposable
 	[Theory]
 	[InlineData(1f)]
 	[InlineData(0.1f)]
-	public void J23_PoliceHitsPushThePlayerAndTakeHealth_TheLastOneCrashes(float health)
+	public void PoliceHitsPushThePlayerAndTakeHealth_TheLastOneCrashes(float health)
 	{
 		Run();
 		Play.Do("tilt -1", "wait 0.1", "tilt 0");
@@ -89,7 +89,7 @@ public class ChaseTests : IDisposable
 	[Theory]
 	[InlineData("car 3")]
 	[InlineData("ramp")]
-	public void J23_PoliceSteersAroundTheCarOrRampAheadInItsLane(string name)
+	public void PoliceSteersAroundTheCarOrRampAheadInItsLane(string name)
 	{
 		Run();
 		Until(() => Live("policeCar"), 300);
@@ -103,7 +103,7 @@ public class ChaseTests : IDisposable
 	}
 
 	[Fact]
-	public void J24_TwoAttackCarsFollowAndOnLevel7FireWhileAhead()
+	public void TwoAttackCarsFollowAndOnLevel7FireWhileAhead()
 	{
 		Run("Levels", 7, scene: "scene 1");
 		Play.Do("wait 0.2");
@@ -119,7 +119,7 @@ public class ChaseTests : IDisposable
 	[Theory]
 	[InlineData(7, "policeCarAttack1")]
 	[InlineData(8, "helicopter")]
-	public void J24_J25_AChaserThatStopsFollowingSlowsButNeverFliesBackwards(int level, string name)
+	public void AChaserThatStopsFollowingSlowsButNeverFliesBackwards(int level, string name)
 	{
 		Run("Levels", level, scene: "scene 1");
 		// Boosting on level 8 takes the helicopter more than 50 ahead, where its pause is checked.
@@ -135,7 +135,7 @@ public class ChaseTests : IDisposable
 	}
 
 	[Fact]
-	public void J25_HelicopterOnLevel8FollowsFrom6sAndFiresWhileAhead_NoneElsewhere()
+	public void HelicopterOnLevel8FollowsFrom6sAndFiresWhileAhead_NoneElsewhere()
 	{
 		Run("Levels", 8, scene: "scene 1");
 		var heli = Play.Find("helicopter").transform;
@@ -160,7 +160,7 @@ public class ChaseTests : IDisposable
 	}
 
 	[Fact]
-	public void J26_CrashFreezesTheRun_ReviveSpendsALifeAndDrivesOn()
+	public void CrashFreezesTheRun_ReviveSpendsALifeAndDrivesOn()
 	{
 		Run(life: 1);
 		Crash();
@@ -179,7 +179,7 @@ public class ChaseTests : IDisposable
 	[Theory]
 	[InlineData("tap closeBundle")]
 	[InlineData("wait 10")]
-	public void J26_NoLifeBundleClosedOrCountdownOut_GameOverWithStatsThenTheEndScene(string giveUp)
+	public void NoLifeBundleClosedOrCountdownOut_GameOverWithStatsThenTheEndScene(string giveUp)
 	{
 		Run(life: giveUp.StartsWith("wait") ? 1 : 0);
 		Crash();
@@ -195,7 +195,7 @@ public class ChaseTests : IDisposable
 	}
 
 	[Fact]
-	public void J27_TheVRAdsRewardRevivesWithoutSpendingALife()
+	public void TheVRAdsRewardRevivesWithoutSpendingALife()
 	{
 		Run(life: 0);
 		Crash();
@@ -209,7 +209,7 @@ public class ChaseTests : IDisposable
 	[Theory]
 	[InlineData("tap back")]
 	[InlineData("tap reviveAd")]
-	public void J27_BackOrNoAdReady_GoesToTheEndScene(string tap)
+	public void BackOrNoAdReady_GoesToTheEndScene(string tap)
 	{
 		Play.Load("scene", () => PlayerPrefs.SetString("Mode", "endless"));
 		Play.Do("wait 0.033");
@@ -221,7 +221,7 @@ public class ChaseTests : IDisposable
 	}
 
 	[Fact]
-	public void J28_PauseShowsTheStatsAndStopsTheRun_ResumeGoesOn()
+	public void PauseShowsTheStatsAndStopsTheRun_ResumeGoesOn()
 	{
 		Run();
 		Play.Do("wait 3", "tap pause");
@@ -243,7 +243,7 @@ public class ChaseTests : IDisposable
 	}
 
 	[Fact]
-	public void J28_TheOverlayPausedBeforeTheStartResumesWithSound()
+	public void TheOverlayPausedBeforeTheStartResumesWithSound()
 	{
 		Play.Run("endless");
 		Play.Do("wait 0.1", "key Escape");
@@ -257,7 +257,7 @@ public class ChaseTests : IDisposable
 	[InlineData("tap pause", "tap menu", "SelectionScene 2")]
 	[InlineData("key Escape", "click 330 410", "scene")]
 	[InlineData("key Escape", "click 610 410", "MainMenu 4")]
-	public void J28_RestartAndMenuLeaveTheRun(string pause, string button, string scene)
+	public void RestartAndMenuLeaveTheRun(string pause, string button, string scene)
 	{
 		Run();
 		scoreScript.score = 250;
@@ -269,7 +269,7 @@ public class ChaseTests : IDisposable
 	[Theory]
 	[InlineData("scene", 1, 0)]
 	[InlineData("scene 1", 7, 1)]
-	public void J30_AKeyVideoAddsALifeAndInSceneRevivesAtOnce(string scene, int level, int lifeAfter)
+	public void AKeyVideoAddsALifeAndInSceneRevivesAtOnce(string scene, int level, int lifeAfter)
 	{
 		Run("Levels", level, scene: scene);
 		Crash();

@@ -1,4 +1,4 @@
-// J31: the end screen after a run.
+// The end screen after a run.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// J11-J16: the garage, "SelectionScene 2", driven through the host's own builder.
+// The garage, "SelectionScene 2", driven through the host's own builder.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -24,7 +24,7 @@ public class GarageTests
 	}
 
 	[Fact]
-	public void J11_CarsArrowsPriceAndButtonsByOwnership()
+	public void CarsArrowsPriceAndButtonsByOwnership()
 	{
 		Garage(() => PlayerPrefs.SetString("redCarPurchased", "true"));
 		Assert.False(Live("previous"));
@@ -48,7 +48,7 @@ public class GarageTests
 	}
 
 	[Fact]
-	public void J12_BuyCarAndTrackWithCash_InsufficientAndBundlePanels()
+	public void BuyCarAndTrackWithCash_InsufficientAndBundlePanels()
 	{
 		Garage(() => PlayerPrefs.SetInt("cash", 20000));
 		Play.Do("tap next", "tap buy");
@@ -79,7 +79,7 @@ public class GarageTests
 	}
 
 	[Fact]
-	public void J13_StagesForwardAndBack()
+	public void StagesForwardAndBack()
 	{
 		Garage();
 		Play.Do("tap play", "wait 0.1");
@@ -117,7 +117,7 @@ public class GarageTests
 	}
 
 	[Fact]
-	public void J14_LevelsAndTracksWithLocksGlowAndArt()
+	public void LevelsAndTracksWithLocksGlowAndArt()
 	{
 		Garage(() => PlayerPrefs.SetString("level3Unlocked", "true"));
 		Play.Do("tap play", "tap play", "wait 0.1");
@@ -149,7 +149,7 @@ public class GarageTests
 	[InlineData("career", "level8", "scene 1")]
 	[InlineData("endless", "chowk", "scene")]
 	[InlineData("time trail", "chowk", "scene")]
-	public void J15_PlayLoadsTheRunScene(string mode, string choice, string scene)
+	public void PlayLoadsTheRunScene(string mode, string choice, string scene)
 	{
 		Garage(() => { for (int n = 2; n <= 8; n++) PlayerPrefs.SetString("level" + n + "Unlocked", "true"); });
 		Play.Do("tap play", "tap " + mode, "tap play", "wait 0.1", "tap " + choice, "tap play", "wait 0.5");
@@ -158,7 +158,7 @@ public class GarageTests
 	}
 
 	[Fact]
-	public void J15_LockedLevelOrUnownedTrackDoesNotStart()
+	public void LockedLevelOrUnownedTrackDoesNotStart()
 	{
 		Garage();
 		Play.Do("tap play", "tap play", "wait 0.1", "tap level5");
@@ -173,7 +173,7 @@ public class GarageTests
 	}
 
 	[Fact]
-	public void J16_VideoRewardsGrantedOnceAndScreenRefreshed()
+	public void VideoRewardsGrantedOnceAndScreenRefreshed()
 	{
 		Garage(() => { PlayerPrefs.SetInt("Life", 3); PlayerPrefs.SetInt("tickets", 2); });
 		Play.Do("tap next", "tap carVideo", "wait 0.1");

@@ -1,4 +1,4 @@
-// The main menu's jobs (J2-J10), each driven through the host's own "MainMenu 4" builder.
+// The main menu's jobs, each driven through the host's own "MainMenu 4" builder.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -16,7 +16,7 @@ public class MainMenuTests : IDisposable
 	static void Open(Action prefs = null) { Play.Load("MainMenu 4", prefs); Play.Do("wait 0.1"); }
 
 	[Fact]
-	public void J2_FirstRunDefaultsCashAndSpinBadge()
+	public void FirstRunDefaultsCashAndSpinBadge()
 	{
 		Open();
 		Assert.Equal((3, 2, 1f, 1f, true), (PlayerPrefs.GetInt("Life"), PlayerPrefs.GetInt("tickets"), PlayerPrefs.GetFloat("soundValue"), PlayerPrefs.GetFloat("musicValue"), PlayerPrefs.HasKey("Gamepad")));
@@ -29,7 +29,7 @@ public class MainMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void J3_SlidersSaveShowAndSetEveryVolume()
+	public void SlidersSaveShowAndSetEveryVolume()
 	{
 		Open();
 		Play.Do("slide soundSlider 0.456", "slide musicSlider 0.3");
@@ -43,7 +43,7 @@ public class MainMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void J4_BottomBarAndItsPanels()
+	public void BottomBarAndItsPanels()
 	{
 		Open();
 		string Playing(string name) => Play.Find(name).GetComponent<Animation>().playing;
@@ -56,7 +56,7 @@ public class MainMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void J4_BackClosesTopmostOverlayThenTogglesQuit()
+	public void BackClosesTopmostOverlayThenTogglesQuit()
 	{
 		Open();
 		Play.Do("tap store", "tap dailyBonus", "tap help");
@@ -78,7 +78,7 @@ public class MainMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void J4_SpinHidesCarsAndTicketPanelsCloseFirst()
+	public void SpinHidesCarsAndTicketPanelsCloseFirst()
 	{
 		Open(() => PlayerPrefs.SetInt("tickets", 0));
 		Play.Do("wait 2", "tap spin");
@@ -98,7 +98,7 @@ public class MainMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void J5_PlayShowsAdThenLoadingBarThenGarage()
+	public void PlayShowsAdThenLoadingBarThenGarage()
 	{
 		Open();
 		Play.Do("tap play", "wait 5.1");
@@ -123,7 +123,7 @@ public class MainMenuTests : IDisposable
 	static double DaysAway(int day) => (Convert.ToDateTime(PlayerPrefs.GetString("Day" + day)) - DateTime.Now).TotalDays;
 
 	[Fact]
-	public void J6_DayOneReadyOnFirstRunAndClaimPays()
+	public void DayOneReadyOnFirstRunAndClaimPays()
 	{
 		Open();
 		Play.Do("tap dailyBonus");
@@ -138,7 +138,7 @@ public class MainMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void J6_DayFourPaysAndStartsNewCycle()
+	public void DayFourPaysAndStartsNewCycle()
 	{
 		Open(Days(3, -3, -2, -1, -0.01));
 		Play.Do("tap dailyBonus", "tap day4");
@@ -153,7 +153,7 @@ public class MainMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void J6_TwoReadyDaysResetButWholeDaysAwayAreNotReady()
+	public void TwoReadyDaysResetButWholeDaysAwayAreNotReady()
 	{
 		Open(Days(1, -2, -1, -0.5, 1));
 		Assert.Equal("false", PlayerPrefs.GetString("Day1Bonus"));
@@ -174,7 +174,7 @@ public class MainMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void J7_SegmentPassingPointerTicksAtHalfWheelSpeed()
+	public void SegmentPassingPointerTicksAtHalfWheelSpeed()
 	{
 		var tick = Wheel(0);
 		Play.Do("wait 1");
@@ -185,7 +185,7 @@ public class MainMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void J7_SlowWheelOrOtherColliderGivesNothing()
+	public void SlowWheelOrOtherColliderGivesNothing()
 	{
 		var tick = Wheel(0.03f);
 		Play.Do("wait 8");
@@ -198,7 +198,7 @@ public class MainMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void J8_ShareMoreAndAppLinks()
+	public void ShareMoreAndAppLinks()
 	{
 		Open();
 		Play.Do("tap share", "tap more", "tap apartmentView", "tap spaceWalk");
@@ -211,7 +211,7 @@ public class MainMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void J9_CarsDriveInCloudsDriftPropSpinsCardboardHidden()
+	public void CarsDriveInCloudsDriftPropSpinsCardboardHidden()
 	{
 		Open();
 		Assert.False(Live("Cardboard"));
@@ -233,7 +233,7 @@ public class MainMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void J10_StoreButtonsReachTheStoreWhichGrantsNothing()
+	public void StoreButtonsReachTheStoreWhichGrantsNothing()
 	{
 		Open();
 		Play.Do("tap store", "tap bundle", "tap closeStore", "tap spin", "tap ticketBundle", "tap tickets5");

@@ -1,4 +1,4 @@
-// J17-J22, J29: a run, "scene" and "scene 1", loaded with the prefs the garage leaves and driven
+// A run, "scene" and "scene 1", loaded with the prefs the garage leaves and driven
 // through the host's own builder and commands.
 using System;
 using UnityEngine;
@@ -18,7 +18,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void J17_LevelDetailsIntroLightsThenStartAndPolice()
+	public void LevelDetailsIntroLightsThenStartAndPolice()
 	{
 		Run("Levels", 3);
 		Play.Do("wait 0.1");
@@ -45,7 +45,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void J18_ChosenCarSpeedSteeringBoostBrakeSoundViewsAndWallScrape()
+	public void ChosenCarSpeedSteeringBoostBrakeSoundViewsAndWallScrape()
 	{
 		Run("endless", car: "blue");
 		Play.Do("wait 0.1");
@@ -79,7 +79,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void J18_GamepadSteersByTheStickNotTheTilt()
+	public void GamepadSteersByTheStickNotTheTilt()
 	{
 		Run("endless", gamepad: 1);
 		Green();
@@ -93,7 +93,7 @@ public class RunTests
 	[InlineData("Levels", 1, "twoWay", "one way traffic A", "two way traffic A")]
 	[InlineData("endless", 0, "twoWay", "two way traffic A", "one way traffic A")]
 	[InlineData("timeTrail", 0, "oneWay", "one way traffic A", "two way traffic A")]
-	public void J19_TrafficByModeAndWay(string mode, int level, string way, string kept, string gone)
+	public void TrafficByModeAndWay(string mode, int level, string way, string kept, string gone)
 	{
 		Run(mode, level, way);
 		Play.Do("wait 0.1");
@@ -101,7 +101,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void J19_TrackLeapfrogsGroupsJumpAheadAndRestoreTheCarsHit()
+	public void TrackLeapfrogsGroupsJumpAheadAndRestoreTheCarsHit()
 	{
 		Run("endless", life: 1);
 		Green();
@@ -128,7 +128,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void J20_NearAndFarMissesStreaksCrashedCarsOvertakesLeftAndDistance()
+	public void NearAndFarMissesStreaksCrashedCarsOvertakesLeftAndDistance()
 	{
 		Run("Levels", 2);
 		Green();
@@ -153,7 +153,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void J21_ClearedLevelPaysUnlocksAndEnds_MissedGoalBrakesToGameOver()
+	public void ClearedLevelPaysUnlocksAndEnds_MissedGoalBrakesToGameOver()
 	{
 		Run("Levels", 1);
 		Green();
@@ -178,7 +178,7 @@ public class RunTests
 		Assert.Equal(("AdScene", 1, ""), (Application.loadedLevelName, PlayerPrefs.GetInt("isGameOver"), PlayerPrefs.GetString("level3Unlocked")));
 	}
 
-	/// <summary>The chaser stays away: whether it catches a braking car first is the chase's job (J23).</summary>
+	/// <summary>The chaser stays away: whether it catches a braking car first is the chase's job.</summary>
 	static void NoChase() => UnityEngine.Object.FindObjectOfType<startlightsShow>().policeCar = new GameObject("no chase");
 
 	static void ToCheckpoint(float past)
@@ -199,7 +199,7 @@ public class RunTests
 	[InlineData(6, 0, 0.9f, 0)]
 	[InlineData(7, 0, 0.5f, 8000)]
 	[InlineData(8, 0, 0.5f, 9000)]
-	public void J21_EachLevelsGoalAtTheCheckpoint(int level, int nearMisses, float health, int reward)
+	public void EachLevelsGoalAtTheCheckpoint(int level, int nearMisses, float health, int reward)
 	{
 		Run("Levels", level, scene: level >= 7 ? "scene 1" : "scene");
 		Green();
@@ -211,7 +211,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void J21_MissedGoalUnlocksNothingWhenTheCheckpointIsPassedUntouched()
+	public void MissedGoalUnlocksNothingWhenTheCheckpointIsPassedUntouched()
 	{
 		Run("Levels", 2);
 		Green();
@@ -222,7 +222,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void J21_LevelsWithoutATimerNeverWarnOfTimeRunningOut()
+	public void LevelsWithoutATimerNeverWarnOfTimeRunningOut()
 	{
 		Run("Levels", 2);
 		Green();
@@ -234,7 +234,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void J21_NextShowsTheNextLevelsArtBanksTheScoreAndStartsIt()
+	public void NextShowsTheNextLevelsArtBanksTheScoreAndStartsIt()
 	{
 		Run("Levels", 6);
 		Green();
@@ -254,7 +254,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void J22_TimeTrialRunsOutRedThenCrashes_ReviveAddsFifteen()
+	public void TimeTrialRunsOutRedThenCrashes_ReviveAddsFifteen()
 	{
 		Run("timeTrail", life: 1);
 		Green();
@@ -274,7 +274,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void J22_EachCheckpointAddsTimeAndMovesAhead()
+	public void EachCheckpointAddsTimeAndMovesAhead()
 	{
 		Run("timeTrail");
 		Green();
@@ -288,7 +288,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void J29_HurdleFliesOnFirstHit_CratePiecesBurst_EffectsFollow()
+	public void HurdleFliesOnFirstHit_CratePiecesBurst_EffectsFollow()
 	{
 		Run("endless");
 		Green();

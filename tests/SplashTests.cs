@@ -1,4 +1,4 @@
-// J1: the splash image and loading bar, then the main menu.
+// The splash image and loading bar, then the main menu.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -6,7 +6,7 @@ using Xunit;
 public class SplashTests
 {
 	[Fact]
-	public void J1_SplashAndLoadingBarThenMainMenu()
+	public void SplashAndLoadingBarThenMainMenu()
 	{
 		Play.Load("splash");
 		Assert.Contains("gui splashImage", Play.Do("wait 3.9", "look"));
