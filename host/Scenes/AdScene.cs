@@ -15,10 +15,7 @@ namespace Host
 			Label("levelCompleteText", end.levelCompletePanel.transform, "level complete");
 			foreach (var panel in new[] { end.gameOverPanel, end.levelCompletePanel })
 				foreach (var name in panel == end.gameOverPanel ? new[] { "Replay", "Home" } : new[] { "Replay", "Home", "Next" })
-				{
-					string n = name;
-					Button(n, panel.transform, () => end.OnActionUp(n));
-				}
+					Button(name, panel.transform, () => end.OnActionUp(name));
 		}
 	}
 }
