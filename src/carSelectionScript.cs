@@ -76,7 +76,7 @@ public class carSelectionScript : MonoBehaviour {
 	public AnimationClip modeStartAnim;
 	public AnimationClip modeEndAnim;
 
-	private string price1=""; 
+	private string priceString=""; 
 
     public Text cashText;
     public Text priceText;
@@ -108,7 +108,6 @@ public class carSelectionScript : MonoBehaviour {
 	bool isBundleActive;
 
 	private string cashString;
-	private string tempCash;
 	private bool startCounter;
 
 	public Sprite gamePadSelected;
@@ -783,33 +782,28 @@ public class carSelectionScript : MonoBehaviour {
 			// the first call leaves 19400.
 			if(PlayerPrefs.GetInt("cash")>updatedCash+5000)
 			{
-				tempCash = (PlayerPrefs.GetInt("cash")-500).ToString();
-				PlayerPrefs.SetInt("cash",int.Parse(tempCash));
+				PlayerPrefs.SetInt("cash",PlayerPrefs.GetInt("cash")-500);
 				cashText.text = PlayerPrefs.GetInt("cash")+"";
 			}
 			if(PlayerPrefs.GetInt("cash")>updatedCash+2500)
 			{
-				tempCash = (PlayerPrefs.GetInt("cash")-100).ToString();
-				PlayerPrefs.SetInt("cash",int.Parse(tempCash));
+				PlayerPrefs.SetInt("cash",PlayerPrefs.GetInt("cash")-100);
 				cashText.text = PlayerPrefs.GetInt("cash")+"";
 			}
 			
 			else if(PlayerPrefs.GetInt("cash")>updatedCash+50)
 			{
-				tempCash = (PlayerPrefs.GetInt("cash")-50).ToString();
-				PlayerPrefs.SetInt("cash",int.Parse(tempCash));
+				PlayerPrefs.SetInt("cash",PlayerPrefs.GetInt("cash")-50);
 				cashText.text = PlayerPrefs.GetInt("cash")+"";
 			}
 			else if(PlayerPrefs.GetInt("cash")>updatedCash+10)
 			{
-				tempCash = (PlayerPrefs.GetInt("cash")-10).ToString();
-				PlayerPrefs.SetInt("cash",int.Parse(tempCash));
+				PlayerPrefs.SetInt("cash",PlayerPrefs.GetInt("cash")-10);
 				cashText.text = PlayerPrefs.GetInt("cash")+"";
 			}
 			else
 			{
-				tempCash = (PlayerPrefs.GetInt("cash")-1).ToString();
-				PlayerPrefs.SetInt("cash",int.Parse(tempCash));
+				PlayerPrefs.SetInt("cash",PlayerPrefs.GetInt("cash")-1);
 				cashText.text = PlayerPrefs.GetInt("cash")+"";
 			}
 		}
@@ -826,12 +820,12 @@ public class carSelectionScript : MonoBehaviour {
 	/// </summary>
 	public void buyFtn()
 	{
-		price1 = ((object)priceText.text).ToString();
-		price1 = price1.Replace("$",string.Empty);
-		price1 = price1.Replace(",",string.Empty);
-		price1 = price1.Trim();
+		priceString = priceText.text;
+		priceString = priceString.Replace("$",string.Empty);
+		priceString = priceString.Replace(",",string.Empty);
+		priceString = priceString.Trim();
 
-		cashString = ((object)cashText.text).ToString();
+		cashString = cashText.text;
 		cashString = cashString.Replace("$",string.Empty);
 		cashString = cashString.Replace(",",string.Empty);
 		cashString = cashString.Trim();
@@ -839,13 +833,12 @@ public class carSelectionScript : MonoBehaviour {
 		// The affordability check uses the stored cash, while the target below is worked out from
 		// the displayed cash; both come from the same PlayerPrefs value, which Update writes to
 		// the text every frame.
-		if (int.Parse(price1) <= PlayerPrefs.GetInt("cash")) 
+		if (int.Parse(priceString) <= PlayerPrefs.GetInt("cash")) 
 		{
 			// Cash is not taken here; updatedCash is the end value and FixedUpdate deducts towards
 			// it gradually. With 25,000 shown and a 20,000 price the target is 5000.
-			updatedCash = int.Parse(cashString) - int.Parse(price1);
+			updatedCash = int.Parse(cashString) - int.Parse(priceString);
 			startCounter = true;
-			tempCash = PlayerPrefs.GetInt("cash").ToString();
 			// The purchase flag is written and saved at once, before the count-down finishes, so
 			// ownership does not depend on the animation completing.
 			PlayerPrefs.SetString(selectedObjectName+"Purchased","true");
