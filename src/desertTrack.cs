@@ -61,11 +61,11 @@ public class desertTrack : MonoBehaviour {
 			endPoint = endPoint+other;
 			if (tunnel)
 			{
-				trackfinale = (GameObject) Track.GetValue(0);
+				trackfinale = Track[0];
 			}
 			else if (!tunnel)
 			{
-				trackfinale = (GameObject) Track.GetValue(1);					
+				trackfinale = Track[1];					
 			}	
 			trackfinale.transform.position = new Vector3(position.x,position.y,endPoint);
 			
@@ -88,13 +88,13 @@ public class desertTrack : MonoBehaviour {
 				endPoint = endPoint+other;
 				if (tunnel)
 				{
-					trackfinale = (GameObject) Track.GetValue(0);
+					trackfinale = Track[0];
 					trackfinale.transform.position = new Vector3(position.x,position.y,endPoint);
 					tunnel = !tunnel;
 				}
 				else if (!tunnel)
 				{
-					trackfinale = (GameObject) Track.GetValue(1);
+					trackfinale = Track[1];
 					trackfinale.transform.position = new Vector3(position.x,position.y,endPoint);
 					tunnel = !tunnel;
 				}
