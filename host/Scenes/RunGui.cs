@@ -199,7 +199,7 @@ namespace Host
 			simple.skin = new GUISkin { name = "skin" };
 			simple.skin.customStyles = new GUIStyle[8];
 			string[] styles = { "box", "label", "button", "toggle", "slider", "resume", "restart", "menu" };
-			for (int i = 0; i < 8; i++) simple.skin.customStyles[i] = new GUIStyle { name = styles[i] };
+			for (int i = 0; i < styles.Length; i++) simple.skin.customStyles[i] = new GUIStyle { name = styles[i] };
 			simple.Fps1 = Obj("Fps1", intro.gamePlayCamera.transform);
 			simple.Fps2 = Obj("Fps2", intro.gamePlayCamera.transform);
 
