@@ -17,9 +17,9 @@ namespace Host
 			var rig = Obj("playerCar", null, StartX, 0, StartZ, tag: "Player");
 			var car = Add<translate>(rig);
 			var switcher = Add<carSwitchScript>(rig);
-			switcher.cars = new GameObject[5];
 			string[] colours = { "orange", "yellow", "blue", "white", "red" };
-			for (int i = 0; i < 5; i++) switcher.cars[i] = Obj(colours[i] + "Car", rig.transform, active: false);
+			switcher.cars = new GameObject[colours.Length];
+			for (int i = 0; i < colours.Length; i++) switcher.cars[i] = Obj(colours[i] + "Car", rig.transform, active: false);
 			Box(rig, 0.4f, 1, 1.5f);
 			Add<Rigidbody>(rig).isKinematic = true;
 			var intro = Add<startManager>(rig);

@@ -197,8 +197,8 @@ namespace Host
 			// The IMGUI pause overlay: styles 5, 6, 7 are its resume, restart and menu buttons.
 			var simple = Add<SimpleGUI>(Obj("SimpleGUI"));
 			simple.skin = new GUISkin { name = "skin" };
-			simple.skin.customStyles = new GUIStyle[8];
 			string[] styles = { "box", "label", "button", "toggle", "slider", "resume", "restart", "menu" };
+			simple.skin.customStyles = new GUIStyle[styles.Length];
 			for (int i = 0; i < styles.Length; i++) simple.skin.customStyles[i] = new GUIStyle { name = styles[i] };
 			simple.Fps1 = Obj("Fps1", intro.gamePlayCamera.transform);
 			simple.Fps2 = Obj("Fps2", intro.gamePlayCamera.transform);

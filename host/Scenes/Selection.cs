@@ -89,8 +89,8 @@ namespace Host
 			cs.envSelectionPanel = Obj("envSelectionPanel", g, active: false);
 			cs.envTracks = Obj("tracks", cs.envSelectionPanel.transform).transform;
 			string[] tracks = { "chowk", "desert", "hill" }, prices = { "Free", "$10,000", "$15,000" };
-			cs.glowBarEnv = new GameObject[3];
-			for (int i = 0; i < 3; i++)
+			cs.glowBarEnv = new GameObject[tracks.Length];
+			for (int i = 0; i < tracks.Length; i++)
 			{
 				var track = B(tracks[i], cs.envTracks, cs.envSelection);
 				cs.glowBarEnv[i] = Img(tracks[i] + " glow", track.transform).gameObject;
